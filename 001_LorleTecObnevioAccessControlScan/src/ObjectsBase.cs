@@ -13,7 +13,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
 		/// <value>Returns the connection string for the local database.</value>
 		public static string ConnectionString
 		{
-			get { return @"DataSource=" + Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\Sync.sdf"; }
+			get { return @"DataSource=" + Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + @"\Sync.sdf"; }
 		}
 
 		internal static object PrepareForSave(object o)

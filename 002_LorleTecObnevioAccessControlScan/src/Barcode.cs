@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using LorleTec.Obnevio.AccessControl.Scanner.Data;
 
 namespace LorleTec.Obnevio.AccessControl.Scanner
@@ -9,6 +10,53 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
     /// </summary>
     public static class Barcode
     {
+        /// <summary>
+        /// Stored as Scans.BarcodeTypeId; only 0 to 2 are uploaded by the sync, and 3 is exported
+        /// to Tornerel.
+        /// </summary>
+        public enum BarcodeType
+        {
+            Ticket = 0,
+            Unlimited = 1,
+            GenericCode = 2,
+            Tornerel = 3,
+            LegacyAccessControl = 4
+        }
+
+        /// <summary>
+        /// A barcode listed in UnlimitedBarcodes is Unlimited. Otherwise 22 characters make a
+        /// scrambled ticket, 14 a legacy ticket, any other run of digits a Tornerel barcode, and
+        /// anything else a generic code.
+        /// </summary>
+        public static BarcodeType getBarcodeTypeByBarcode(string barcode)
+        {
+            if (UnlimitedBarcodes.Get().Exists(u => u.Barcode == barcode))
+            {
+                return BarcodeType.Unlimited;
+            }
+
+            switch (barcode.Length)
+            {
+                case 22:
+                    return BarcodeType.Ticket;
+                case 14:
+                    return BarcodeType.LegacyAccessControl;
+                case 0:
+                    return BarcodeType.GenericCode;
+                default:
+                    return barcode.All(char.IsDigit) ? BarcodeType.Tornerel : BarcodeType.GenericCode;
+            }
+        }
+
+        /// <summary>
+        /// The performance id is the four characters at index 3 to 6 of the descrambled barcode;
+        /// a barcode that is not a scrambled ticket throws FormatException.
+        /// </summary>
+        public static int getPerformanceByBarcode(string barcode)
+        {
+            return Convert.ToInt32(DescrambleSkiDataBarcode(barcode).Substring(3, 4));
+        }
+
         /// <summary>
         /// This method is used to Descramble ScanData of Ski Barcode
         /// </summary>

@@ -456,8 +456,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 				try {
 					// The logo file sits in the same folder as the executing assembly and is
 					// removed together with the pairing data.
-					if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\Logo.jpg")) {
-                        File.Delete(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\Logo.jpg");
+					if (File.Exists(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\Logo.jpg")) {
+                        File.Delete(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\Logo.jpg");
 					}
 				} catch (Exception ex) {
 					Error.HandleError(this.Name + " Unpair_Click", ex);
@@ -629,7 +629,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 {
                     newMode = 1;
                 }
-                scannerModeChangeMessage = ((ScannerModeNameType)Data.ScannerMode.GetByScannerModeId(newMode).ScannerModeName).ToString().ToUpper();
+                scannerModeChangeMessage = ((ScannerModeNameType)Enum.Parse(typeof(ScannerModeNameType), Data.ScannerMode.GetByScannerModeId(newMode).ScannerModeName)).ToString().ToUpper();
                 ChangeScanningMode changeScanningMode = new ChangeScanningMode(scannerModeChangeMessage);
                 DialogResult result = changeScanningMode.ShowDialog();
                 changeScanningMode.Dispose();

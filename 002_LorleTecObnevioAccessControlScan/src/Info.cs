@@ -447,7 +447,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             try
             {
                 Assembly executingAssembly = Assembly.GetExecutingAssembly();
-                string path = Path.GetDirectoryName(executingAssembly.GetName().CodeBase) + "\\Logo.jpg";
+                string path = Path.GetDirectoryName(new Uri(executingAssembly.GetName().CodeBase).LocalPath) + "\\Logo.jpg";
                 using(FileStream fStream = File.OpenWrite(path))
                 {
                     fStream.Write(data, 0, data.Length);
@@ -500,7 +500,6 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 catch (ObjectDisposedException ode)
                 {
                     Error.HandleError(Name + " SyncDataDoWork", ode);
-                    return; 
                 }
             }
         }
@@ -610,7 +609,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                         {
                                             performance.ScanStart = performance.StartDate.AddMinutes(ScannerManager.SwacScanBufferStartMinutes.Negate());
                                             performance.ScanEnd = performance.EndDate.AddMinutes(ScannerManager.SwacScanBufferEndMinutes);
-                                            PerformanceBase.Update(performance);
+                                            Data.PerformanceBase.Update(performance);
                                         });
                                         UpdateScanFormDisplay();
                                     }
@@ -635,7 +634,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                         performance.EndDate = e.EndDate;
                                         performance.AllowMultiDayScans = e.AllowMultiDayScans;
                                         performance.AllowUnlimitedScans = e.AllowUnlimitedScans;
-                                        PerformanceBase.Insert(performance);
+                                        Data.PerformanceBase.Insert(performance);
                                     }
                                     else
                                     {
@@ -650,7 +649,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                         performance.EndDate = e.EndDate;
                                         performance.AllowMultiDayScans = e.AllowMultiDayScans;
                                         performance.AllowUnlimitedScans = e.AllowUnlimitedScans;
-                                        PerformanceBase.Update(performance);
+                                        Data.PerformanceBase.Update(performance);
                                     }
                                 });
                                 UpdateScanFormDisplay();
@@ -840,10 +839,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                             break;
                                         case (int)Barcode.BarcodeType.Ticket:
 
-                                            descrambledbarcode = Barcode.DescrambleObneVioBarcode(s.Barcode);
+                                            descrambledbarcode = Barcode.DescrambleSkiDataBarcode(s.Barcode);
                                             performanceId = Convert.ToInt32(descrambledbarcode.Substring(3, 4));
 
-                                            scanPerformance = PerformanceBase.GetByPerformanceId(performanceId);
+                                            scanPerformance = Data.PerformanceBase.GetByPerformanceId(performanceId);
 
                                             if (scanPerformance != null)
                                             {

@@ -16,7 +16,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         {
             // CodeBase gives the full path of the assembly, so its directory is the application
             // folder.
-            string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string appPath = Path.GetDirectoryName(new System.Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             string appConfigPath = Path.Combine(appPath, "App.config");
             if (!File.Exists(appConfigPath))
             {

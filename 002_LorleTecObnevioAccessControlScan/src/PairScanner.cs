@@ -224,7 +224,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             {
                 // The logo is looked for next to the executing assembly. A missing file leaves
                 // ScannerManager.Logo unchanged, and errors are reported, not thrown.
-                string file = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\Logo.jpg";
+                string file = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\Logo.jpg";
                 if (File.Exists(file))
                 {
                     Image i = new Bitmap(file);

@@ -1,10 +1,11 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Permissions;
 
 namespace LorleTec.Obnevio.AccessControl.Scanner
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// Mutex or instance name used to detect a running copy; changing it lets an old and new
@@ -28,7 +29,15 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 // manager still runs via using.
                 if (appMgr.IsFirstInstance)
                 {
-                    Application.Run(new PairScanner());  
+                    // PairScanner reads the stored scanner first; Info refreshes the Scan and
+                    // ScannablePerformances screens, and Configuration reads Info.
+                    pairScannerForm = new PairScanner();
+                    scanForm = new Scan();
+                    scannablePerformancesForm = new ScannablePerformances();
+                    infoForm = new Info();
+                    configurationForm = new Configuration();
+                    messageZoomForm = new MessageZoom();
+                    Application.Run(pairScannerForm);  
                 }
             }       
         }
@@ -61,5 +70,49 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         /// synced.
         /// </summary>
         internal static bool LastSyncFailed = true;
+
+        /// <summary>
+        /// Where Info is opened from: after pairing it offers Scan Tickets, from Configuration only
+        /// Back.
+        /// </summary>
+        public enum InfoSource
+        {
+            Pair,
+            Configuration
+        }
+
+        internal static PairScanner pairScannerForm;
+        internal static Info infoForm;
+        internal static Scan scanForm;
+        internal static Configuration configurationForm;
+        internal static ScannablePerformances scannablePerformancesForm;
+        internal static MessageZoom messageZoomForm;
+
+        /// <summary>
+        /// Nothing sets a signal picture, so the status picture boxes stay empty.
+        /// </summary>
+        internal static Image signalQualityImage;
+
+        /// <summary>
+        /// Set by Info.SyncData(true): the first sync brought the key matrices and the scanner.
+        /// </summary>
+        internal static bool isInitialSyncSuccessful;
+
+        /// <summary>
+        /// Closes the screens other than the one Application.Run shows; closing Scan releases the
+        /// reader. The sync threads are left to the callers that started them.
+        /// </summary>
+        internal static void CleanUp()
+        {
+            Form[] forms = { messageZoomForm, scannablePerformancesForm, configurationForm, scanForm, infoForm };
+            foreach (Form form in forms)
+            {
+                if (form != null && !form.IsDisposed)
+                {
+                    form.Close();
+                    form.Dispose();
+                }
+            }
+        }
     }
 }

@@ -5,6 +5,7 @@ using Microsoft.WindowsMobile.Status;
 using Symbol.Audio;
 using Symbol.Barcode;
 using SSR=LorleTec.Obnevio.AccessControl.Scanner.ScannerService;
+using BarcodeType=LorleTec.Obnevio.AccessControl.Scanner.Barcode.BarcodeType;
 
 namespace LorleTec.Obnevio.AccessControl.Scanner
 {
@@ -411,7 +412,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             try
             {
                 // The wave files are looked up in the directory of the executing assembly.
-                string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";
+                string path = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\";
                 if (valid)
                 {
                     this.audioController.PlayWaveFile(path + @"Valid.wav");

@@ -5,7 +5,6 @@ using Symbol.StandardForms;
 using Microsoft.WindowsMobile.Status;
 
 using LorleTec.Obnevio.AccessControl.Scanner.Data;
-using LorleTec.Obnevio.AccessControl.Scanner.Data.Services;
 
 namespace LorleTec.Obnevio.AccessControl.Scanner
 {
@@ -31,7 +30,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         /// appended. For example, an assembly at \App\Scanner.exe gives \App\, and then
         /// \App\Valid.wav.
         /// </summary>
-        private string _audioPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\";
+        private string _audioPath = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\";
         public string AudioFileLocation
         {
             get { return _audioFileLocation; }

@@ -11,7 +11,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
     {
         internal static Int32 ScannerId { get; set; }
         internal static Guid ScannerUid { get; set; }
-        internal static String Name { get; set; }
+        internal static String Name { get; set; } = string.Empty;
         internal static String Description { get; set; }
         internal static String TicketSystemName { get; set; }
         internal static Boolean Online { get; set; }
@@ -23,6 +23,12 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         internal static Int32 SwacScanBufferEndMinutes { get; set; }
         internal static Boolean AllowLegacyScans { get; set; }
         internal static Boolean AllowOfflineScans { get; set; }   
+        internal static Boolean AllowReentry { get; set; }
+        internal static Boolean AllScannersScanAll { get; set; }
+        /// <summary>
+        /// The scanning mode: 1 Entry, 2 Exit.
+        /// </summary>
+        internal static Int32 Mode { get; set; }
         internal static String ScannerConfigPassword { get; set; }
         internal static Guid DeviceUID { get; set; }
         internal static Guid SystemUid { get; set; }

@@ -107,7 +107,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     {
                         // An earlier successful scan of the same barcode makes the offline scan a
                         // rejected duplicate.
-                        Scan previousSuccessfulScan = ScanBase.GetByBarcodeSuccessful(barcode, true);
+                        Data.Scan previousSuccessfulScan = ScanBase.GetByBarcodeSuccessful(barcode, true);
 
                         if (previousSuccessfulScan != null)
                         {
@@ -130,7 +130,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
                     // Every offline attempt is stored, including duplicates and attempts made
                     // while offline scans are disallowed.
-                    Scan scan = new Scan();
+                    Data.Scan scan = new Data.Scan();
                     scan.Barcode = barcode;
                     scan.Successful = isValidScan;
                     scan.Message = message;

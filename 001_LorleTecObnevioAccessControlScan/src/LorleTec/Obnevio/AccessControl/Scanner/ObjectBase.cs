@@ -13,7 +13,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 		{
 			// Same path rule as ObjectsBase.ConnectionString; both must name the same file for the
 			// two class families to share data.
-			get { return @"DataSource=" + Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\Sync.sdf"; }
+			get { return @"DataSource=" + Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + @"\Sync.sdf"; }
 		}
 
 		internal static object PrepareForSave(object o)
