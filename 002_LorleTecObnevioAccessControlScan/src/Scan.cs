@@ -129,7 +129,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             this.StatusText.Font = new System.Drawing.Font("Tahoma", 18F, System.Drawing.FontStyle.Bold);
             this.StatusText.Location = new System.Drawing.Point(0, 180);
             this.StatusText.Name = "StatusText";
-            this.StatusText.Size = new System.Drawing.Size(240, 26);
+            this.StatusText.Size = new System.Drawing.Size(240, 29);
             this.StatusText.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
             // ClockTimer
@@ -200,7 +200,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             // 
             this.Back.Location = new System.Drawing.Point(3, 293);
             this.Back.Name = "Back";
-            this.Back.Size = new System.Drawing.Size(72, 20);
+            this.Back.Size = new System.Drawing.Size(72, 22);
             this.Back.TabIndex = 10;
             this.Back.Text = "Back";
             this.Back.Click += new System.EventHandler(this.Back_Click);
@@ -210,7 +210,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             this.BarcodeLabel.Font = new System.Drawing.Font("Tahoma", 10F, System.Drawing.FontStyle.Regular);
             this.BarcodeLabel.Location = new System.Drawing.Point(0, 270);
             this.BarcodeLabel.Name = "BarcodeLabel";
-            this.BarcodeLabel.Size = new System.Drawing.Size(240, 15);
+            this.BarcodeLabel.Size = new System.Drawing.Size(240, 17);
             // 
             // Scan
             // 
@@ -622,6 +622,9 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 // The finally always shows a result, empties the box and refocuses it, so the next
                 // scan or keystroke starts clean even after an exception.
                 SetStatus(validateResult, new ScanStatus(status), strBarcode);
+                // The result stays for the interval set above, then the status clear timer
+                // empties it.
+                StatusClearWork();
 
                 Barcode.Text = string.Empty;
                 Barcode.Focus();
