@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlServerCe;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LorleTec.Obnevio.AccessControl.Scanner;
+using Data = LorleTec.Obnevio.AccessControl.Scanner.Data;
+
+namespace ScannerTests
+{
+    /// <summary>
+    /// The ScannerService and Tornerel stand-in, run as its own process on a port of this test run;
+    /// the local settings row and the Tornerel URL point at it.
+    /// </summary>
+    internal sealed class StandIn : IDisposable
+    {
+        internal static readonly int Port = FreePort();
+        internal static readonly string Folder = Path.Combine(ScannerApp.RepoRoot, "stubs", "ScannerServiceHost", "bin", "Debug", "net48");
+
+        /// <summary>The sample barcodes it prints, by their description.</summary>
+        internal readonly Dictionary<string, string> Barcodes = new Dictionary<string, string>();
+        private readonly Process process;
+
+        /// <param name="fresh">Forget the scanners paired in earlier runs.</param>
+        /// <param name="dataFile">Another data file than the shipped one.</param>
+        internal StandIn(bool fresh = true, string dataFile = null)
+        {
+            if (fresh)
+                File.Delete(Path.Combine(Folder, "pairings.txt"));
+            var lines = new List<string>();
+            var ready = new ManualResetEventSlim();
+            process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} {2}", Path.Combine(Folder, "ScannerServiceHost.exe"), Port, dataFile))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            process.OutputDataReceived += (s, e) =>
+            {
+                lock (lines) lines.Add(e.Data);
+                if (e.Data != null && e.Data.Contains("Tornerel barcode")) ready.Set();
+            };
+            process.BeginOutputReadLine();
+            if (!ready.Wait(30000))
+                throw new InvalidOperationException("The stand-in did not start: " + string.Join("\n", lines));
+            lock (lines)
+                foreach (string line in lines.SkipWhile(l => !l.StartsWith("Sample barcodes")).Skip(1))
+                {
+                    string[] parts = line.Trim().Split(new[] { "  " }, 2, StringSplitOptions.None);
+                    Barcodes[parts[1]] = parts[0];
+                }
+        }
+
+        internal string Barcode(string descriptionStart)
+        {
+            return Barcodes.First(b => b.Key.StartsWith(descriptionStart)).Value;
+        }
+
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+
+    /// <summary>
+    /// Runs the program as Program.Main does, on a thread of the test process, from an empty local
+    /// database, and drives its screens through their own controls and handlers.
+    /// </summary>
+    internal sealed class ScannerApp : IDisposable
+    {
+        internal static readonly string RepoRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
+        private readonly Thread thread;
+
+        /// <summary>What ended Main with an exception, if anything did.</summary>
+        internal Exception Failure;
+
+        internal ScannerApp(Action prepareDatabase = null)
+        {
+            ResetDatabase();
+            if (prepareDatabase != null) prepareDatabase();
+            typeof(Tornerel).GetField("tornerelApiUrl", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, "http://127.0.0.1:" + StandIn.Port + "/tornerel/{0}");
+            ServiceManager.Syncing = false;
+            Program.pairScannerForm = null;
+            Program.messageZoomForm = null;
+
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Failure = e.InnerException;
+                }
+            });
+            thread.Start();
+            // The zoom form is the last one Main creates before Application.Run.
+            WaitFor(() => Program.messageZoomForm != null);
+            WaitFor(() => Ui(() => Program.pairScannerForm.Visible));
+            // Load pumps messages itself; give it and its one-shot timer time to finish.
+            Thread.Sleep(1500);
+            Ui(() => { });
+        }
+
+        /// <summary>Empties the tables the program fills and points the settings row at the stand-in.</summary>
+        internal static void ResetDatabase()
+        {
+            var connection = new SqlCeConnection(Data.ObjectsBase<Data.Scan>.ConnectionString);
+            connection.Open();
+            try
+            {
+                foreach (string table in new[] { "Scanners", "Gates", "Events", "Performances", "ScannerEvents", "ScannerPerformances", "Scans", "BarcodeScrambleKeyMatrices", "UnlimitedBarcodes" })
+                    new SqlCeCommand("DELETE FROM " + table, connection).ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
+            Data.ServiceSettings settings = Data.ServiceSettings.Get();
+            settings.devServiceURL = "http://127.0.0.1:" + StandIn.Port + "/test/ScannerService.asmx";
+            settings.prodServiceURL = "http://127.0.0.1:" + StandIn.Port + "/live/ScannerService.asmx";
+            settings.connectToDev = false;
+            Data.ServiceSettings.Update(settings);
+        }
+
+        internal static void WaitFor(Func<bool> condition, int milliseconds = 20000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.ElapsedMilliseconds > milliseconds)
+                    throw new TimeoutException("The screen did not reach the expected state.");
+                Thread.Sleep(100);
+            }
+        }
+
+        internal T Ui<T>(Func<T> read)
+        {
+            return (T)Program.pairScannerForm.Invoke(read);
+        }
+
+        internal void Ui(Action action)
+        {
+            Program.pairScannerForm.Invoke(action);
+        }
+
+        internal static T Control<T>(Form form, string field) where T : Control
+        {
+            return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        internal string Text(Form form, string field)
+        {
+            return Ui(() => Control<Control>(form, field).Text);
+        }
+
+        internal void Type(Form form, string field, string text)
+        {
+            Ui(() => Control<Control>(form, field).Text = text);
+        }
+
+        /// <summary>Clicks a button or link without waiting, since a click may open a modal dialog.</summary>
+        internal void Click(Form form, string field)
+        {
+            MethodInfo onClick = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            form.BeginInvoke((Action)(() => onClick.Invoke(Control<Control>(form, field), new object[] { EventArgs.Empty })));
+        }
+
+        /// <summary>Waits for a message box or the scanning mode dialog, answers it and returns its text.</summary>
+        internal string Answer(DialogResult answer)
+        {
+            Form dialog = null;
+            WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible))) != null);
+            string text = Ui(() =>
+            {
+                FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                return message != null ? (string)message.GetValue(dialog) : Control<Label>(dialog, "Message").Text;
+            });
+            dialog.BeginInvoke((Action)(() => dialog.DialogResult = answer));
+            WaitFor(() => Ui(() => !dialog.Visible));
+            return text;
+        }
+
+        internal bool IsShowingDialog()
+        {
+            return Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal && f.Visible));
+        }
+
+        /// <summary>Pairs on the live site with the stand-in's password and waits for Info.</summary>
+        internal void Pair()
+        {
+            Type(Program.pairScannerForm, "Password", "1234");
+            Click(Program.pairScannerForm, "Pair");
+            Answer(DialogResult.OK);
+            WaitFor(() => Ui(() => Program.infoForm.Visible));
+        }
+
+        /// <summary>Stops the sync threads, closes the screens and waits for Main to return.</summary>
+        public void Dispose()
+        {
+            if (thread.IsAlive)
+            {
+                Ui(() =>
+                {
+                    try { Program.infoForm.AbortSync(); } catch (NullReferenceException) { }
+                    Program.CleanUp();
+                    Program.pairScannerForm.Close();
+                });
+            }
+            thread.Join(20000);
+            if (Failure != null) throw new InvalidOperationException("Main ended with an exception.", Failure);
+        }
+    }
+}
