@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 dotnet build -v q -nologo tests/Scanner.Tests/Scanner.Tests.csproj
 export MONO_IOMAP=all
 xvfb-run -a -s "-screen 0 640x480x24" mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-    tests/Scanner.Tests/bin/Debug/net48/Scanner.Tests.dll -noshadow -parallel none -xml tests/Scanner.Tests/bin/results.xml
+    tests/Scanner.Tests/bin/Debug/net48/Scanner.Tests.dll -noshadow -parallel none -xml tests/Scanner.Tests/bin/results.xml </dev/null
 python3 - <<'PY'
 import xml.etree.ElementTree as E
 a = E.parse("tests/Scanner.Tests/bin/results.xml").getroot().find("assembly")

@@ -13,11 +13,6 @@ namespace ScannerTests
     /// <summary>Pairing, the first and the periodic sync, the online state and the update check.</summary>
     public class PairingTests
     {
-        private static SSR.ScannerService Service()
-        {
-            return new SSR.ScannerService { Url = "http://127.0.0.1:" + StandIn.Port + "/live/ScannerService.asmx" };
-        }
-
         private static byte[] PasswordHash(string password)
         {
             return System.Security.Cryptography.SHA1.Create().ComputeHash(System.Text.Encoding.ASCII.GetBytes(password));
@@ -76,7 +71,7 @@ namespace ScannerTests
                 Assert.Equal("The scanner data could not be retrieved. Please try again.", app.Text(Program.pairScannerForm, "ResponseMessage"));
                 Assert.Equal(0, Data.BarcodeScrambleKeyMatrices.GetCount());
 
-                Assert.Equal(1, Service().Pair(uid, PasswordHash("1234"), "Gate 1").AccessControlScannerId);
+                Assert.Equal(1, StandIn.Client().Pair(uid, PasswordHash("1234"), "Gate 1").AccessControlScannerId);
                 app.Click(Program.pairScannerForm, "Pair");
 
                 app.Answer(DialogResult.OK);
@@ -130,7 +125,7 @@ namespace ScannerTests
                 Assert.True(Data.Scans.GetByBarcode(ticket)[0].Exported);
                 Assert.Empty(Data.Scans.GetByBarcode(unlimited));
                 Assert.Empty(Data.Scans.GetUnexportedObneVioScans());
-                SSR.ValidateResult again = Service().ValidateWithScannerMode(ScannerManager.ScannerUid, ticket, DateTime.Now, 1);
+                SSR.ValidateResult again = StandIn.Client().ValidateWithScannerMode(ScannerManager.ScannerUid, ticket, DateTime.Now, 1);
                 Assert.False(again.Successful);
                 Assert.Equal("Ticket already scanned", again.Message);
             }

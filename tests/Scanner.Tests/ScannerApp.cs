@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.Diagnostics;
@@ -27,10 +28,20 @@ namespace ScannerTests
         internal readonly Dictionary<string, string> Barcodes = new Dictionary<string, string>();
         private readonly Process process;
 
+        /// <summary>The one running now; a failed test may leave it to the next one to stop.</summary>
+        private static StandIn running;
+
+        static StandIn()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (running != null) running.Dispose(); };
+        }
+
         /// <param name="fresh">Forget the scanners paired in earlier runs.</param>
         /// <param name="dataFile">Another data file than the shipped one.</param>
         internal StandIn(bool fresh = true, string dataFile = null)
         {
+            if (running != null)
+                running.Dispose();
             if (fresh)
                 File.Delete(Path.Combine(Folder, "pairings.txt"));
             var lines = new List<string>();
@@ -38,14 +49,18 @@ namespace ScannerTests
             process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} {2}", Path.Combine(Folder, "ScannerServiceHost.exe"), Port, dataFile))
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
             });
+            running = this;
             process.OutputDataReceived += (s, e) =>
             {
                 lock (lines) lines.Add(e.Data);
                 if (e.Data != null && e.Data.Contains("Tornerel barcode")) ready.Set();
             };
+            process.ErrorDataReceived += (s, e) => { lock (lines) lines.Add(e.Data); };
             process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
             if (!ready.Wait(30000))
                 throw new InvalidOperationException("The stand-in did not start: " + string.Join("\n", lines));
             lock (lines)
@@ -56,6 +71,12 @@ namespace ScannerTests
                 }
         }
 
+        /// <summary>The program's own service client, pointed at the stand-in.</summary>
+        internal static LorleTec.Obnevio.AccessControl.Scanner.ScannerService.ScannerService Client()
+        {
+            return new LorleTec.Obnevio.AccessControl.Scanner.ScannerService.ScannerService { Url = "http://127.0.0.1:" + Port + "/live/ScannerService.asmx" };
+        }
+
         internal string Barcode(string descriptionStart)
         {
             return Barcodes.First(b => b.Key.StartsWith(descriptionStart)).Value;
@@ -63,7 +84,10 @@ namespace ScannerTests
 
         public void Dispose()
         {
-            process.Kill();
+            if (running == this)
+                running = null;
+            if (!process.HasExited)
+                process.Kill();
             process.WaitForExit();
         }
 
@@ -84,7 +108,42 @@ namespace ScannerTests
     internal sealed class ScannerApp : IDisposable
     {
         internal static readonly string RepoRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
-        private readonly Thread thread;
+        /// <summary>
+        /// Main runs on one thread for the whole test run, as it would on the device: the reader
+        /// posts its reads to the context of the thread that made it.
+        /// </summary>
+        private static readonly BlockingCollection<Action> mainRuns = new BlockingCollection<Action>();
+        private static readonly ManualResetEventSlim mainEnded = new ManualResetEventSlim(true);
+
+        /// <summary>
+        /// The stand-in reader takes each line of standard input as a read; the tests write those
+        /// lines here.
+        /// </summary>
+        private sealed class ReaderInput : TextReader
+        {
+            internal readonly BlockingCollection<string> Lines = new BlockingCollection<string>();
+
+            public override string ReadLine()
+            {
+                return Lines.Take();
+            }
+        }
+
+        private static readonly ReaderInput readerInput = new ReaderInput();
+
+        static ScannerApp()
+        {
+            Console.SetIn(readerInput);
+            var thread = new Thread(() =>
+            {
+                // The test runner's context must not stand in for the screens' own.
+                SynchronizationContext.SetSynchronizationContext(null);
+                foreach (Action run in mainRuns.GetConsumingEnumerable())
+                    run();
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
 
         /// <summary>What ended Main with an exception, if anything did.</summary>
         internal Exception Failure;
@@ -99,7 +158,8 @@ namespace ScannerTests
             Program.pairScannerForm = null;
             Program.messageZoomForm = null;
 
-            thread = new Thread(() =>
+            mainEnded.Reset();
+            mainRuns.Add(() =>
             {
                 try
                 {
@@ -109,14 +169,25 @@ namespace ScannerTests
                 {
                     Failure = e.InnerException;
                 }
+                finally
+                {
+                    mainEnded.Set();
+                }
             });
-            thread.Start();
-            // The zoom form is the last one Main creates before Application.Run.
-            WaitFor(() => Program.messageZoomForm != null);
-            WaitFor(() => Ui(() => Program.pairScannerForm.Visible));
-            // Load pumps messages itself; give it and its one-shot timer time to finish.
-            Thread.Sleep(1500);
-            Ui(() => { });
+            try
+            {
+                // The zoom form is the last one Main creates before Application.Run.
+                WaitFor(() => Program.messageZoomForm != null && Program.pairScannerForm.IsHandleCreated);
+                WaitFor(() => Ui(() => Program.pairScannerForm.Visible));
+                // Load pumps messages itself; give it and its one-shot timer time to finish.
+                Thread.Sleep(1500);
+                Ui(() => { });
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         /// <summary>Empties the tables the program fills and points the settings row at the stand-in.</summary>
@@ -210,12 +281,49 @@ namespace ScannerTests
             Click(Program.pairScannerForm, "Pair");
             Answer(DialogResult.OK);
             WaitFor(() => Ui(() => Program.infoForm.Visible));
+            // Scan reads the online state from the scanner row, which the ping keeps; the sync that
+            // Info starts with rewrites the row offline until the next ping.
+            Thread.Sleep(1500);
+            WaitFor(() => !ServiceManager.Syncing && Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid).Online);
+        }
+
+        /// <summary>Opens Scan from Info, as Scan Tickets does.</summary>
+        internal void OpenScan()
+        {
+            Click(Program.infoForm, "ScanTickets");
+            WaitFor(() => Ui(() => Program.scanForm.Visible));
+        }
+
+        /// <summary>Types a barcode on Scan and presses Enter; returns the status text and message shown.</summary>
+        internal string ScanTyped(string barcode)
+        {
+            return Ui(() =>
+            {
+                Control<TextBox>(Program.scanForm, "Barcode").Text = barcode;
+                Program.scanForm.GetType().GetMethod("Barcode_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Program.scanForm, new object[] { null, new KeyPressEventArgs((char)Keys.Enter) });
+                return Result();
+            });
+        }
+
+        /// <summary>Has the stand-in reader read a barcode; returns the status text and message shown.</summary>
+        internal string ScanRead(string barcode)
+        {
+            Ui(() => Control<Label>(Program.scanForm, "BarcodeLabel").Text = "");
+            readerInput.Lines.Add(barcode);
+            WaitFor(() => Text(Program.scanForm, "BarcodeLabel") == "Barcode: #" + barcode);
+            return Ui(() => Result());
+        }
+
+        private static string Result()
+        {
+            return Control<Label>(Program.scanForm, "StatusText").Text + ": " + Control<Label>(Program.scanForm, "StatusMessage").Text;
         }
 
         /// <summary>Stops the sync threads, closes the screens and waits for Main to return.</summary>
         public void Dispose()
         {
-            if (thread.IsAlive)
+            if (!mainEnded.IsSet && Program.pairScannerForm != null && Program.pairScannerForm.IsHandleCreated)
             {
                 Ui(() =>
                 {
@@ -224,7 +332,7 @@ namespace ScannerTests
                     Program.pairScannerForm.Close();
                 });
             }
-            thread.Join(20000);
+            mainEnded.Wait(20000);
             if (Failure != null) throw new InvalidOperationException("Main ended with an exception.", Failure);
         }
     }
