@@ -15,14 +15,6 @@ namespace ScannerTests
             return (Timer)typeof(Scan).GetField("statusClear", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Program.scanForm);
         }
 
-        /// <summary>Stops the stand-in and waits until the ping has put the scanner offline.</summary>
-        private static void GoOffline(ScannerApp app, StandIn server)
-        {
-            server.Dispose();
-            ScannerApp.WaitFor(() => app.Text(Program.scanForm, "ConnStatusText") == "Offline");
-            ScannerApp.WaitFor(() => !Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid).Online);
-        }
-
         [Fact]
         public void OnlineTheServiceDecidesAndTheResultShowsThenClears()
         {
@@ -66,7 +58,7 @@ namespace ScannerTests
             {
                 app.Pair();
                 app.OpenScan();
-                GoOffline(app, server);
+                app.GoOffline(server);
                 const string valid = "Valid: This device has unsynced pending scans. Cannot connect while there are pending scans.";
 
                 string ticket = server.Barcode("valid ticket");
@@ -111,7 +103,7 @@ namespace ScannerTests
             {
                 app.Pair();
                 app.OpenScan();
-                GoOffline(app, server);
+                app.GoOffline(server);
 
                 Assert.Equal("Invalid: This barcode is not valid for this device." + Environment.NewLine + "Blank barcode.", app.ScanTyped(""));
                 Assert.Equal("Error: Barcode is not in the correct format. Ticket must be scanned online.", app.ScanTyped("ABCDEF"));
@@ -141,7 +133,7 @@ namespace ScannerTests
                 Assert.Equal("Valid: ", app.ScanTyped(tornerel));
                 Assert.Equal("Invalid: Ticket already scanned", app.ScanTyped(tornerel));
 
-                GoOffline(app, server);
+                app.GoOffline(server);
                 Assert.Equal("Valid: Tornerel ticket stored offline.", app.ScanTyped("400012345685"));
                 Data.Scan stored = Data.Scans.GetByBarcode("400012345685")[0];
                 Assert.Equal(3, stored.BarcodeTypeId);

@@ -139,7 +139,11 @@ namespace ScannerTests
                 // The test runner's context must not stand in for the screens' own.
                 SynchronizationContext.SetSynchronizationContext(null);
                 foreach (Action run in mainRuns.GetConsumingEnumerable())
+                {
+                    // Takes the quit message an Application.Exit may have left behind.
+                    Application.DoEvents();
                     run();
+                }
             });
             thread.IsBackground = true;
             thread.Start();
@@ -176,12 +180,14 @@ namespace ScannerTests
             });
             try
             {
-                // The zoom form is the last one Main creates before Application.Run.
-                WaitFor(() => Program.messageZoomForm != null && Program.pairScannerForm.IsHandleCreated);
-                WaitFor(() => Ui(() => Program.pairScannerForm.Visible));
-                // Load pumps messages itself; give it and its one-shot timer time to finish.
-                Thread.Sleep(1500);
-                Ui(() => { });
+                // Main creates PairScanner first and runs it last. Its Load, which pumps messages
+                // itself, ends by starting a one-shot timer: its tick comes from the message loop.
+                var loaded = new ManualResetEventSlim();
+                WaitFor(() => Program.pairScannerForm != null);
+                var loadTimer = (System.Windows.Forms.Timer)Program.pairScannerForm.GetType().GetField("LoadTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Program.pairScannerForm);
+                loadTimer.Tick += (s, e) => loaded.Set();
+                if (!loaded.Wait(60000))
+                    throw new TimeoutException("PairScanner did not load.");
             }
             catch
             {
@@ -218,7 +224,7 @@ namespace ScannerTests
             {
                 if (watch.ElapsedMilliseconds > milliseconds)
                     throw new TimeoutException("The screen did not reach the expected state.");
-                Thread.Sleep(100);
+                Thread.Sleep(10);
             }
         }
 
@@ -265,7 +271,18 @@ namespace ScannerTests
                 return message != null ? (string)message.GetValue(dialog) : Control<Label>(dialog, "Message").Text;
             });
             dialog.BeginInvoke((Action)(() => dialog.DialogResult = answer));
-            WaitFor(() => Ui(() => !dialog.Visible));
+            // After a Quit the screens, this one too, are gone.
+            WaitFor(() =>
+            {
+                try
+                {
+                    return Ui(() => !dialog.Visible);
+                }
+                catch (Exception e) when (e is InvalidOperationException || e is ObjectDisposedException)
+                {
+                    return mainEnded.IsSet;
+                }
+            });
             return text;
         }
 
@@ -285,6 +302,22 @@ namespace ScannerTests
             // Info starts with rewrites the row offline until the next ping.
             Thread.Sleep(1500);
             WaitFor(() => !ServiceManager.Syncing && Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid).Online);
+        }
+
+        /// <summary>Stops the stand-in and waits until the ping has put the scanner offline.</summary>
+        internal void GoOffline(StandIn server)
+        {
+            server.Dispose();
+            WaitFor(() => Text(Program.scanForm, "ConnStatusText") == "Offline");
+            WaitFor(() => !Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid).Online);
+        }
+
+        /// <summary>Opens Configuration from Info and enters the password.</summary>
+        internal void LogIn(string password)
+        {
+            Click(Program.infoForm, "Configuration");
+            WaitFor(() => Ui(() => Program.configurationForm.Visible));
+            Type(Program.configurationForm, "AdminPassword", password);
         }
 
         /// <summary>Opens Scan from Info, as Scan Tickets does.</summary>
@@ -318,6 +351,11 @@ namespace ScannerTests
         private static string Result()
         {
             return Control<Label>(Program.scanForm, "StatusText").Text + ": " + Control<Label>(Program.scanForm, "StatusMessage").Text;
+        }
+
+        internal bool WaitForMainToEnd()
+        {
+            return mainEnded.Wait(40000);
         }
 
         /// <summary>Stops the sync threads, closes the screens and waits for Main to return.</summary>
