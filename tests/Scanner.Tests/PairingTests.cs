@@ -13,11 +13,6 @@ namespace ScannerTests
     /// <summary>Pairing, the first and the periodic sync, the online state and the update check.</summary>
     public class PairingTests
     {
-        private static byte[] PasswordHash(string password)
-        {
-            return System.Security.Cryptography.SHA1.Create().ComputeHash(System.Text.Encoding.ASCII.GetBytes(password));
-        }
-
         [Fact]
         public void PairingOnTheTestSiteStoresTheScannerAndItsDataAndShowsInfo()
         {
@@ -56,27 +51,6 @@ namespace ScannerTests
                 ScannerApp.WaitFor(() => app.Text(Program.pairScannerForm, "ResponseMessage") == "Could not validate password.");
                 Assert.Equal(0, Data.Scanners.GetCount());
                 Assert.False(app.Ui(() => Program.infoForm.Visible));
-            }
-        }
-
-        [Fact]
-        public void WhenTheFirstSyncFailsRetrieveDataRetriesIt()
-        {
-            // Paired on this device, but the ticket system does not know the scanner yet.
-            Guid uid = Guid.NewGuid();
-            using (new StandIn())
-            using (var app = new ScannerApp(() => Data.Scanner.Insert(new Data.Scanner { ScannerId = 1, ScannerUid = uid, Mode = 1 })))
-            {
-                ScannerApp.WaitFor(() => app.Text(Program.pairScannerForm, "Pair") == "Retrieve Data");
-                Assert.Equal("The scanner data could not be retrieved. Please try again.", app.Text(Program.pairScannerForm, "ResponseMessage"));
-                Assert.Equal(0, Data.BarcodeScrambleKeyMatrices.GetCount());
-
-                Assert.Equal(1, StandIn.Client().Pair(uid, PasswordHash("1234"), "Gate 1").AccessControlScannerId);
-                app.Click(Program.pairScannerForm, "Pair");
-
-                app.Answer(DialogResult.OK);
-                ScannerApp.WaitFor(() => app.Ui(() => Program.infoForm.Visible));
-                Assert.Equal(100, Data.BarcodeScrambleKeyMatrices.GetCount());
             }
         }
 

@@ -43,7 +43,8 @@ namespace ScannerTests
                 Assert.Equal("Re-entry: Valid re-entry", app.ScanTyped(multiDay));
 
                 // The service stops answering before the ping notices: a lost connection.
-                app.Ui(() => Program.infoForm.AbortSync());
+                typeof(Info).GetField("connectionStateRunning", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+                System.Threading.Thread.Sleep(1500);
                 server.Dispose();
                 Assert.Equal("Error: Network Connection Lost. Switching to Offline Mode.", app.ScanTyped(server.Barcode("unlimited-scan")));
                 Assert.Empty(Data.Scans.Get());

@@ -138,16 +138,26 @@ namespace ScannerTests
             {
                 // The test runner's context must not stand in for the screens' own.
                 SynchronizationContext.SetSynchronizationContext(null);
-                foreach (Action run in mainRuns.GetConsumingEnumerable())
+                pump = new Control();
+                pump.CreateControl();
+                created.Set();
+                // Between runs the thread still answers the tests' calls.
+                while (true)
                 {
-                    // Takes the quit message an Application.Exit may have left behind.
-                    Application.DoEvents();
-                    run();
+                    Action run;
+                    if (mainRuns.TryTake(out run, 50))
+                        run();
+                    else
+                        Application.DoEvents();
                 }
             });
             thread.IsBackground = true;
             thread.Start();
         }
+
+        /// <summary>A control of the screens' thread that lives across runs, to reach that thread.</summary>
+        private static Control pump;
+        private static readonly ManualResetEventSlim created = new ManualResetEventSlim();
 
         /// <summary>What ended Main with an exception, if anything did.</summary>
         internal Exception Failure;
@@ -162,6 +172,8 @@ namespace ScannerTests
             Program.pairScannerForm = null;
             Program.messageZoomForm = null;
 
+            if (!mainEnded.Wait(60000))
+                throw new TimeoutException("The program of the test before did not end.");
             mainEnded.Reset();
             mainRuns.Add(() =>
             {
@@ -230,12 +242,14 @@ namespace ScannerTests
 
         internal T Ui<T>(Func<T> read)
         {
-            return (T)Program.pairScannerForm.Invoke(read);
+            created.Wait();
+            return (T)pump.Invoke(read);
         }
 
         internal void Ui(Action action)
         {
-            Program.pairScannerForm.Invoke(action);
+            created.Wait();
+            pump.Invoke(action);
         }
 
         internal static T Control<T>(Form form, string field) where T : Control
@@ -361,15 +375,22 @@ namespace ScannerTests
         /// <summary>Stops the sync threads, closes the screens and waits for Main to return.</summary>
         public void Dispose()
         {
-            if (!mainEnded.IsSet && Program.pairScannerForm != null && Program.pairScannerForm.IsHandleCreated)
+            if (!mainEnded.IsSet)
             {
                 Ui(() =>
                 {
-                    try { Program.infoForm.AbortSync(); } catch (NullReferenceException) { }
+                    // Ends the ping and sync loops as AbortSync does, without touching threads that
+                    // may have ended already.
+                    foreach (string running in new[] { "connectionStateRunning", "syncDataRunning" })
+                        typeof(Info).GetField(running, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
                     Program.CleanUp();
-                    Program.pairScannerForm.Close();
+                    if (Program.pairScannerForm != null) Program.pairScannerForm.Close();
                 });
             }
+            // Closed inside a handler that pumps messages itself, the main form's quit message can
+            // be taken by that inner pump; the loop then needs another.
+            if (!mainEnded.Wait(5000))
+                pump.BeginInvoke((Action)Application.ExitThread);
             mainEnded.Wait(20000);
             if (Failure != null) throw new InvalidOperationException("Main ended with an exception.", Failure);
         }
