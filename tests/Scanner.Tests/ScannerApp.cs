@@ -285,18 +285,7 @@ namespace ScannerTests
                 return message != null ? (string)message.GetValue(dialog) : Control<Label>(dialog, "Message").Text;
             });
             dialog.BeginInvoke((Action)(() => dialog.DialogResult = answer));
-            // After a Quit the screens, this one too, are gone.
-            WaitFor(() =>
-            {
-                try
-                {
-                    return Ui(() => !dialog.Visible);
-                }
-                catch (Exception e) when (e is InvalidOperationException || e is ObjectDisposedException)
-                {
-                    return mainEnded.IsSet;
-                }
-            });
+            WaitFor(() => Ui(() => !dialog.Visible));
             return text;
         }
 
@@ -377,12 +366,14 @@ namespace ScannerTests
         {
             if (!mainEnded.IsSet)
             {
+                // Ends the ping and sync loops as AbortSync does, without touching threads that may
+                // have ended already, and lets the ping finish its last round before the screens
+                // close under it.
+                foreach (string running in new[] { "connectionStateRunning", "syncDataRunning" })
+                    typeof(Info).GetField(running, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                Thread.Sleep(1500);
                 Ui(() =>
                 {
-                    // Ends the ping and sync loops as AbortSync does, without touching threads that
-                    // may have ended already.
-                    foreach (string running in new[] { "connectionStateRunning", "syncDataRunning" })
-                        typeof(Info).GetField(running, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
                     Program.CleanUp();
                     if (Program.pairScannerForm != null) Program.pairScannerForm.Close();
                 });
