@@ -14,6 +14,7 @@ namespace ScannerServiceHost
         public Guid SystemUid;
         public string PairingPassword;
         public string LatestClientVersion;
+        public string UpdatePackage;
         public DataSettings Settings = new DataSettings();
         [XmlArrayItem("Event")] public List<DataEvent> Events = new List<DataEvent>();
         [XmlArrayItem("Performance")] public List<DataPerformance> Performances = new List<DataPerformance>();

@@ -1,6 +1,7 @@
 // Stand-in for the ticketing system's ScannerService SOAP server and the Tornerel HTTP service:
 // an HttpListener on 127.0.0.1 that answers SOAP 1.1 (document/literal wrapped, namespace
-// http://tempuri.org/) on any path ending in ScannerService.asmx, and GET /tornerel/{barcode}.
+// http://tempuri.org/) on any path ending in ScannerService.asmx, GET /tornerel/{barcode} and
+// GET /update (the update package that CheckForUpdates announces).
 // Usage: mono ScannerServiceHost.exe [port] [data file]   (defaults: 18080, data.xml beside the exe)
 using System;
 using System.Collections.Generic;
@@ -52,6 +53,7 @@ namespace ScannerServiceHost
         {
             var request = context.Request;
             var response = context.Response;
+            byte[] package;
             try
             {
                 string path = request.Url.AbsolutePath;
@@ -65,8 +67,13 @@ namespace ScannerServiceHost
                     Log("Tornerel " + barcode + " -> " + json);
                     Write(response, 200, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(json));
                 }
+                else if (request.HttpMethod == "GET" && path == "/update" && (package = service.UpdatePackage()) != null)
+                {
+                    Log("Update package sent, " + package.Length + " bytes");
+                    Write(response, 200, "application/octet-stream", package);
+                }
                 else
-                    Write(response, 404, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("Not found (this stand-in serves no update package)\n"));
+                    Write(response, 404, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("Not found\n"));
             }
             catch (Exception ex)
             {

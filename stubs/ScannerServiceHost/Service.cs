@@ -289,6 +289,14 @@ namespace ScannerServiceHost
             };
         }
 
+        /// <summary>The bytes of the update package the data file names, beside the exe; null when none is named or the file is missing.</summary>
+        public byte[] UpdatePackage()
+        {
+            if (string.IsNullOrEmpty(data.UpdatePackage)) return null;
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, data.UpdatePackage);
+            return File.Exists(path) ? File.ReadAllBytes(path) : null;
+        }
+
         /// <summary>Tornerel: 1 the first time a listed barcode comes, then 0.</summary>
         public string TornerelJson(string barcode)
         {

@@ -111,12 +111,17 @@ namespace ScannerTests
             string data = Path.Combine(Path.GetTempPath(), "scanner-newer-version.xml");
             File.WriteAllText(data, File.ReadAllText(Path.Combine(StandIn.Folder, "data.xml"))
                 .Replace("<LatestClientVersion>1.0.0.0</LatestClientVersion>", "<LatestClientVersion>9.0.0.0</LatestClientVersion>"));
+            // Where Info writes the package: \TEMP\<this version>.cab.
+            string cab = Path.Combine("\\TEMP", typeof(Program).Assembly.GetName().Version + ".cab");
+            File.Delete(cab);
             using (new StandIn(dataFile: data))
             using (var app = new ScannerApp())
             {
                 app.Pair();
 
-                Assert.Equal("Device update needs to be installed.", app.Answer(DialogResult.No));
+                Assert.Equal("Device update needs to be installed.", app.Answer(DialogResult.Yes));
+                Assert.Equal("Device must be restarted after update.", app.Answer(DialogResult.OK));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(StandIn.Folder, "update.cab")), File.ReadAllBytes(cab));
             }
         }
     }
