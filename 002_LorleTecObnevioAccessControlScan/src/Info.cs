@@ -226,10 +226,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         {
             // Set the threads to cancel their execution when done
             connectionStateRunning = false;
-            connectionState.Priority = ThreadPriority.Highest;
+            if (connectionState.IsAlive) connectionState.Priority = ThreadPriority.Highest;
 
             syncDataRunning = false;
-            syncData.Priority = ThreadPriority.Highest;
+            if (syncData.IsAlive) syncData.Priority = ThreadPriority.Highest;
         }
 
         public void AbortSyncThreads()

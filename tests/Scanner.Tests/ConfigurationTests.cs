@@ -128,6 +128,17 @@ namespace ScannerTests
 
                 app.Pair();
                 Assert.Equal(1, Data.Scanners.GetCount());
+
+                // Unpair ends the ping thread; Quit from the Configuration screen left behind
+                // PairScanner still ends the program.
+                app.LogIn("4321");
+                app.Click(Program.configurationForm, "Continue");
+                app.Click(Program.configurationForm, "Unpair");
+                app.Answer(DialogResult.Yes);
+                ScannerApp.WaitFor(() => app.Ui(() => Program.pairScannerForm.Visible), 40000);
+                app.Click(Program.configurationForm, "Quit");
+                Assert.Equal("Are you sure you want to quit?", app.Answer(DialogResult.Yes));
+                Assert.True(app.WaitForMainToEnd());
             }
         }
 
