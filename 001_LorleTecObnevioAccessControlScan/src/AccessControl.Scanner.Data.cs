@@ -596,7 +596,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         }
 
         /// <summary>
-        /// Returns true when at least one ScannerPerformances row exists for the id; an unknown id
+        /// Returns true when the performance or its event is assigned to a scanner; an unknown id
         /// gives false rather than an error.
         /// </summary>
         public static bool IsScanningForThisPerformance(int performanceId)
@@ -610,18 +610,16 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 SqlCeCommand cmd;
 
                 cn = new SqlCeConnection(ConnectionString);
-                // Only direct assignments in ScannerPerformances are counted. A performance that
-                // is scannable only through ScannerEvents or AllScannersScanAll gives false here,
-                // unlike GetScannablePerformances.
-                cmd = new SqlCeCommand("SELECT COUNT(1) FROM ScannerPerformances sp INNER JOIN Performances p ON sp.PerformanceId = p.PerformanceId LEFT JOIN ScannerEvents e ON p.EventId = e.EventID WHERE p.PerformanceID = @PerformanceId", cn);
+                // A direct assignment in ScannerPerformances or an assignment of its event in
+                // ScannerEvents counts. AllScannersScanAll is checked by the caller.
+                cmd = new SqlCeCommand("SELECT COUNT(1) FROM Performances p LEFT JOIN ScannerPerformances sp ON sp.PerformanceId = p.PerformanceId LEFT JOIN ScannerEvents e ON p.EventId = e.EventID WHERE p.PerformanceID = @PerformanceId AND (sp.PerformanceId IS NOT NULL OR e.EventID IS NOT NULL)", cn);
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 cmd.Parameters.AddWithValue("@PerformanceId", PrepareForSave(performanceId));
 
                 cn.Open();
-                // COUNT(1) comes back as a boxed Int32 here, so the cast holds; any match in
-                // ScannerPerformances for this id makes the result true. The LEFT JOIN to
-                // ScannerEvents cannot remove rows, so it never changes the count.
+                // COUNT(1) comes back as a boxed Int32 here, so the cast holds; any match by
+                // either route makes the result true.
                 value = ((int)cmd.ExecuteScalar() >= 1);
             }
             catch (Exception ex)

@@ -61,6 +61,8 @@ namespace ScannerTests
                 app.OpenScan();
                 app.GoOffline(server);
                 const string valid = "Valid: This device has unsynced pending scans. Cannot connect while there are pending scans.";
+                // Without its own performance links the scanner still takes its events' tickets.
+                Data.ScannerPerformances.Get().ForEach(o => Data.ScannerPerformance.DeleteByPerformanceId(o.PerformanceId));
 
                 string ticket = server.Barcode("valid ticket");
                 Assert.Equal(valid, app.ScanTyped(ticket));
