@@ -557,6 +557,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
 			} catch (Exception ex) {
 				exportMsg = ex.Message;
+				MessageBox.Show(exportMsg);
 			} finally {
 				// Always clear the export flag and re-enable the button, whether the user
 				// declined, the export failed or the count query threw.
@@ -615,6 +616,11 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             if (IsValidPasswordEntered())
             {
                 Data.Scanner scanner = LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid);
+                // No scanner is stored after Unpair: there is no mode to change, as in SetScannerMode.
+                if (scanner == null)
+                {
+                    return;
+                }
                 int mode = scanner.Mode;
                 int newMode = 0;
                 string scannerModeChangeMessage = "";

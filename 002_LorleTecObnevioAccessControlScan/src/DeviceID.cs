@@ -64,7 +64,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 				byte[] bDeviceIDOutput = new byte[20];
 				uint dwDeviceIDOutputSize = (uint)bDeviceIDOutput.Length;
 
-				GetDeviceUniqueID(applicationDataBytes, applicationDatSize, deviceIdVersion, bDeviceIDOutput, out dwDeviceIDOutputSize);
+				// A failed call throws here and ends in the catch below, not in an all-zero ID.
+				Marshal.ThrowExceptionForHR(GetDeviceUniqueID(applicationDataBytes, applicationDatSize, deviceIdVersion, bDeviceIDOutput, out dwDeviceIDOutputSize));
 
 				string deviceid = "";
                 int hashedTN;
@@ -140,6 +141,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 				// The MD5 digest is 16 bytes, which makes 32 hex digits. Guid(string) accepts that
 				// form without dashes.
 				byte[] data = md5.ComputeHash(bytes);
+				md5.Clear();
 
 				StringBuilder newString = new StringBuilder();
 				for (int j = 0; j < data.Length; j++)

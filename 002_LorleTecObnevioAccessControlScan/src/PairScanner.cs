@@ -262,6 +262,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             }
             else
             {
+                Version.Text = version;
                 ConnStatusImage.Image = Program.signalQualityImage;
                 if (ScannerManager.Online)
                 {
@@ -456,6 +457,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
                     byte[] buffer1 = Encoding.ASCII.GetBytes(Password.Text.Trim());
                     byte[] hashResult = sha1.ComputeHash(buffer1);
+                    sha1.Clear();
 
                     systemUID = ServiceManager.GetSystemUIDByPassword(hashResult);
 

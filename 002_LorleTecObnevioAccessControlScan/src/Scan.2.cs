@@ -49,7 +49,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         private void LoadResources()
         {
             // Kept in a field so the battery notification lives as long as the form.
-            batterySystemState = new SystemState(SystemProperty.PowerBatteryState);
+            batterySystemState = new SystemState(SystemProperty.PowerBatteryStrength);
 
             batterySystemState.Changed += PowerBatteryStrength_Changed;
 
@@ -738,6 +738,14 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 {
                     audioController.Dispose();
                     audioController = null;
+                }
+
+                // Battery
+                if (batterySystemState != null)
+                {
+                    batterySystemState.Changed -= PowerBatteryStrength_Changed;
+                    batterySystemState.Dispose();
+                    batterySystemState = null;
                 }
 
                 // The clock timer is enabled in the designer, so it is stopped here explicitly.

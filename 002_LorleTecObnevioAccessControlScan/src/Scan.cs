@@ -597,6 +597,11 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                         status = ScanValidationStatus.Error;
                     }
                 }
+                else
+                {
+                    // No scanner is stored: shown as the error below, like corrupt data.
+                    throw new InvalidOperationException("No scanner is stored for " + ScannerManager.ScannerUid);
+                }
             }
             catch (Exception ex)
             {
@@ -1126,7 +1131,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             string barcodeScrub = null;
             try
             {
-                System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"[![a-zA-Z]\D]+");
+                System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"[^a-zA-Z\d]+");
                 barcodeScrub = r.Replace(barcode, "");
             }
             catch (Exception ex)

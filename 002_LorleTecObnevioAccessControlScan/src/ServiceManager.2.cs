@@ -175,9 +175,11 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             	catch (System.Web.Services.Protocols.SoapException)
             	{
             	}
+            	finally
+            	{
+            		Cursor.Current = Cursors.Default;
+            	}
             }
-            // Other exception types skip this line and leave the wait cursor showing.
-            Cursor.Current = Cursors.Default;
 
             return validateResult;
         }

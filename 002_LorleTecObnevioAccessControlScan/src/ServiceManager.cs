@@ -164,9 +164,11 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 				{
 					Error.HandleError("ServiceManager Validate", ex);
 				}
+				finally
+				{
+					System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+				}
 			}
-
-			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
 			return result;
 		}

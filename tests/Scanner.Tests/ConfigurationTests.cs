@@ -126,6 +126,12 @@ namespace ScannerTests
                 Assert.Empty(Data.Performances.Get());
                 Assert.True(Data.ServiceSettings.Get().connectToDev);
 
+                // With no scanner stored, Change Scanning Mode behind the password changes nothing.
+                app.Click(Program.configurationForm, "Back");
+                app.Type(Program.configurationForm, "AdminPassword", "4321");
+                app.Ui(() => ScannerApp.Control<Button>(Program.configurationForm, "ChangeScanningMode").PerformClick());
+                Assert.False(app.IsShowingDialog());
+
                 app.Pair();
                 Assert.Equal(1, Data.Scanners.GetCount());
 
