@@ -383,6 +383,13 @@ namespace ScannerTests
             if (!mainEnded.Wait(5000))
                 pump.BeginInvoke((Action)Application.ExitThread);
             mainEnded.Wait(20000);
+            // Scan's status clear timer is none of its components, so closing Scan leaves it
+            // running; a tick in the next run would pump that run's messages from inside its own.
+            Ui(() =>
+            {
+                if (Program.scanForm != null)
+                    ((System.Windows.Forms.Timer)typeof(Scan).GetField("statusClear", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Program.scanForm)).Enabled = false;
+            });
             if (Failure != null) throw new InvalidOperationException("Main ended with an exception.", Failure);
         }
     }
