@@ -10,11 +10,6 @@ namespace ScannerTests
     /// <summary>The Scan screen: online through the service, offline on the synced data, Tornerel.</summary>
     public class ScanTests
     {
-        private static Timer StatusClear()
-        {
-            return (Timer)typeof(Scan).GetField("statusClear", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Program.scanForm);
-        }
-
         [Fact]
         public void OnlineTheServiceDecidesAndTheResultShowsThenClears()
         {
@@ -27,11 +22,11 @@ namespace ScannerTests
 
                 Assert.Equal("Valid: Valid ticket", app.ScanRead(ticket));
                 Assert.Equal(Color.FromArgb(72, 183, 68), app.Ui(() => ScannerApp.Control<Label>(Program.scanForm, "StatusText").ForeColor));
-                Assert.True(app.Ui(() => StatusClear().Enabled && StatusClear().Interval == 5000));
+                Assert.True(app.Ui(() => ScannerApp.StatusClear().Enabled && ScannerApp.StatusClear().Interval == 5000));
 
                 Assert.Equal("Invalid: Ticket already scanned", app.ScanTyped(ticket));
                 Assert.Equal("Barcode: #" + ticket, app.Text(Program.scanForm, "BarcodeLabel"));
-                Assert.True(app.Ui(() => StatusClear().Enabled && StatusClear().Interval == 15000));
+                Assert.True(app.Ui(() => ScannerApp.StatusClear().Enabled && ScannerApp.StatusClear().Interval == 15000));
                 ScannerApp.WaitFor(() => app.Text(Program.scanForm, "StatusText") == "");
 
                 // A multi-day ticket, out through an exit scan and in again, is a re-entry.

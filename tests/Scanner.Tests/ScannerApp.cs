@@ -252,6 +252,12 @@ namespace ScannerTests
             pump.Invoke(action);
         }
 
+        /// <summary>Scan's timer that clears a shown result.</summary>
+        internal static System.Windows.Forms.Timer StatusClear()
+        {
+            return (System.Windows.Forms.Timer)typeof(Scan).GetField("statusClear", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Program.scanForm);
+        }
+
         internal static T Control<T>(Form form, string field) where T : Control
         {
             return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
@@ -388,7 +394,7 @@ namespace ScannerTests
             Ui(() =>
             {
                 if (Program.scanForm != null)
-                    ((System.Windows.Forms.Timer)typeof(Scan).GetField("statusClear", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Program.scanForm)).Enabled = false;
+                    StatusClear().Enabled = false;
             });
             if (Failure != null) throw new InvalidOperationException("Main ended with an exception.", Failure);
         }
