@@ -23,21 +23,18 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
 			}
 		}
 
-		/// <summary>
-		/// The field and property are spelled Maxtrix, but the column read and written is MatrixId.
-		/// </summary>
-		internal int _maxtrixId;
+		internal int _matrixId;
 
 		/// <summary>
 		/// This is the Id of the matrix using the rule
 		/// </summary>
 		/// <value>A <i>System.Int32</i> value.</value>
-		public int MaxtrixId
+		public int MatrixId
 		{
-			get { return _maxtrixId; }
+			get { return _matrixId; }
 			set
 			{
-				_maxtrixId = value;
+				_matrixId = value;
 			}
 		}
 
@@ -75,7 +72,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
 				_retVal._barcodeScrambleKeyMatrixId = reader.GetInt32(reader.GetOrdinal("BarcodeScrambleKeyMatrixId"));
 
 			if (!reader.IsDBNull(reader.GetOrdinal("MatrixId")))
-				_retVal._maxtrixId = reader.GetInt32(reader.GetOrdinal("MatrixId"));
+				_retVal._matrixId = reader.GetInt32(reader.GetOrdinal("MatrixId"));
 
 			if (!reader.IsDBNull(reader.GetOrdinal("Search")))
 				_retVal._search = reader.GetInt32(reader.GetOrdinal("Search"));
@@ -183,7 +180,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
 				// The key is supplied by the caller rather than generated, so inserting an
 				// existing id fails and is rethrown.
 				command.Parameters.AddWithValue("@BarcodeScrambleKeyMatrixId", PrepareForSave(barcodeScrambleKeyMatrice._barcodeScrambleKeyMatrixId));
-				command.Parameters.AddWithValue("@MatrixId", PrepareForSave(barcodeScrambleKeyMatrice._maxtrixId));
+				command.Parameters.AddWithValue("@MatrixId", PrepareForSave(barcodeScrambleKeyMatrice._matrixId));
 				command.Parameters.AddWithValue("@Search", PrepareForSave(barcodeScrambleKeyMatrice._search));
 				// Int values pass through PrepareForSave unchanged, so zero is stored as 0, not
 				// NULL.
@@ -223,7 +220,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
 				// The key only selects the row; if no row has that id the update changes nothing
 				// and raises no error.
 				command.Parameters.AddWithValue("@BarcodeScrambleKeyMatrixId", PrepareForSave(barcodeScrambleKeyMatrice._barcodeScrambleKeyMatrixId));
-				command.Parameters.AddWithValue("@MatrixId", PrepareForSave(barcodeScrambleKeyMatrice._maxtrixId));
+				command.Parameters.AddWithValue("@MatrixId", PrepareForSave(barcodeScrambleKeyMatrice._matrixId));
 				command.Parameters.AddWithValue("@Search", PrepareForSave(barcodeScrambleKeyMatrice._search));
 				command.Parameters.AddWithValue("@Replace", PrepareForSave(barcodeScrambleKeyMatrice._replace));
 

@@ -745,7 +745,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                     {
                                         Data.BarcodeScrambleKeyMatrice matrix2 = new Data.BarcodeScrambleKeyMatrice();
                                         matrix2.BarcodeScrambleKeyMatrixId = e.BarcodeScrambleKeyMatrixId;
-                                        matrix2.MaxtrixId = e.MatrixId;
+                                        matrix2.MatrixId = e.MatrixId;
                                         matrix2.Search = e.Search;
                                         matrix2.Replace = e.Replace;
                                         LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatriceBase.Insert(matrix2);
@@ -754,7 +754,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                     {
                                         Data.BarcodeScrambleKeyMatrice matrix2 = new Data.BarcodeScrambleKeyMatrice();
                                         matrix2.BarcodeScrambleKeyMatrixId = e.BarcodeScrambleKeyMatrixId;
-                                        matrix2.MaxtrixId = e.MatrixId;
+                                        matrix2.MatrixId = e.MatrixId;
                                         matrix2.Search = e.Search;
                                         matrix2.Replace = e.Replace;
                                         LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatriceBase.Update(matrix2);

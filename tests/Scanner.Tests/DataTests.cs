@@ -92,8 +92,8 @@ namespace ScannerTests
             // Matrix 7 turns digit d into (d + 3) % 10; matrix 8, not named by the barcode, keeps it.
             for (int d = 0; d < 10; d++)
             {
-                Data.BarcodeScrambleKeyMatrice.Insert(new Data.BarcodeScrambleKeyMatrice { BarcodeScrambleKeyMatrixId = 70 + d, MaxtrixId = 7, Search = d, Replace = (d + 3) % 10 });
-                Data.BarcodeScrambleKeyMatrice.Insert(new Data.BarcodeScrambleKeyMatrice { BarcodeScrambleKeyMatrixId = 80 + d, MaxtrixId = 8, Search = d, Replace = d });
+                Data.BarcodeScrambleKeyMatrice.Insert(new Data.BarcodeScrambleKeyMatrice { BarcodeScrambleKeyMatrixId = 70 + d, MatrixId = 7, Search = d, Replace = (d + 3) % 10 });
+                Data.BarcodeScrambleKeyMatrice.Insert(new Data.BarcodeScrambleKeyMatrice { BarcodeScrambleKeyMatrixId = 80 + d, MatrixId = 8, Search = d, Replace = d });
             }
             const string plain = "0491234567890123456";
             string scrambled = "99";
