@@ -1,5 +1,5 @@
 // Stands in for SQL Server Compact's ADO.NET provider (System.Data.SqlServerCe): only the members
-// that 001_LorleTecObnevioAccessControlScan calls, handed on to Mono.Data.Sqlite (SQLite file).
+// that the data layer (Scanner/Data) calls, handed on to Mono.Data.Sqlite (SQLite file).
 // Stored forms: Guid as its text, bool as 0/1, DateTime as sortable text (DateFormat).
 using System.Collections.Generic;
 using System.Globalization;
