@@ -37,12 +37,12 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         internal static Gate CreateFromReader(SqlCeDataReader reader)
         {
-            Gate o = new Gate();
+            Gate gate = new Gate();
             if (!reader.IsDBNull(reader.GetOrdinal("GateId")))
-                o._gateId = reader.GetInt32(reader.GetOrdinal("GateId"));
+                gate._gateId = reader.GetInt32(reader.GetOrdinal("GateId"));
             if (!reader.IsDBNull(reader.GetOrdinal("Name")))
-                o._name = reader.GetString(reader.GetOrdinal("Name"));
-            return o;
+                gate._name = reader.GetString(reader.GetOrdinal("Name"));
+            return gate;
         }
 
         #endregion
@@ -94,7 +94,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Gate GetByGateId(int gateId)
         {
-            Gate o = null;
+            Gate returnValue = null;
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
 
@@ -107,7 +107,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 cn.Open();
                 reader = cmd.ExecuteReader();
                 if (reader.Read())
-                    o = CreateFromReader(reader);
+                    returnValue = CreateFromReader(reader);
                 // Closed here and again in finally. The second Close is caught, so the reader is
                 // released on both the success and the failure path.
                 reader.Close();
@@ -132,7 +132,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return returnValue;
         }
 
         #endregion

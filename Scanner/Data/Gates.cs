@@ -21,7 +21,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Gates Get()
         {
-            Gates o = new Gates();
+            Gates gates = new Gates();
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
 
@@ -35,7 +35,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 while (reader.Read())
                 {
                     Gate item = Gate.CreateFromReader(reader);
-                    o.Add(item);
+                    gates.Add(item);
                 }
                 reader.Close();
             }
@@ -57,7 +57,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return gates;
         }
 
         /// <summary>

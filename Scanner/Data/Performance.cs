@@ -101,28 +101,28 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         internal static Performance CreateFromReader(SqlCeDataReader reader)
         {
-            Performance o = new Performance();
+            Performance performance = new Performance();
             if (!reader.IsDBNull(reader.GetOrdinal("PerformanceId")))
-                o._performanceId = reader.GetInt32(reader.GetOrdinal("PerformanceId"));
+                performance._performanceId = reader.GetInt32(reader.GetOrdinal("PerformanceId"));
             if (!reader.IsDBNull(reader.GetOrdinal("EventId")))
-                o._eventId = reader.GetInt32(reader.GetOrdinal("EventId"));
+                performance._eventId = reader.GetInt32(reader.GetOrdinal("EventId"));
             if (!reader.IsDBNull(reader.GetOrdinal("Name")))
-                o._name = reader.GetString(reader.GetOrdinal("Name"));
+                performance._name = reader.GetString(reader.GetOrdinal("Name"));
             if (!reader.IsDBNull(reader.GetOrdinal("ScanStart")))
-                o._scanStart = reader.GetDateTime(reader.GetOrdinal("ScanStart"));
+                performance._scanStart = reader.GetDateTime(reader.GetOrdinal("ScanStart"));
             if (!reader.IsDBNull(reader.GetOrdinal("ScanEnd")))
-                o._scanEnd = reader.GetDateTime(reader.GetOrdinal("ScanEnd"));
+                performance._scanEnd = reader.GetDateTime(reader.GetOrdinal("ScanEnd"));
             if (!reader.IsDBNull(reader.GetOrdinal("Code")))
-                o._code = reader.GetString(reader.GetOrdinal("Code"));
+                performance._code = reader.GetString(reader.GetOrdinal("Code"));
             if (!reader.IsDBNull(reader.GetOrdinal("StartDate")))
-                o._startDate = reader.GetDateTime(reader.GetOrdinal("StartDate"));
+                performance._startDate = reader.GetDateTime(reader.GetOrdinal("StartDate"));
             if (!reader.IsDBNull(reader.GetOrdinal("EndDate")))
-                o._endDate = reader.GetDateTime(reader.GetOrdinal("EndDate"));
+                performance._endDate = reader.GetDateTime(reader.GetOrdinal("EndDate"));
             if (!reader.IsDBNull(reader.GetOrdinal("AllowMultiDayScans")))
-                o._allowMultiDayScans = reader.GetBoolean(reader.GetOrdinal("AllowMultiDayScans"));
+                performance._allowMultiDayScans = reader.GetBoolean(reader.GetOrdinal("AllowMultiDayScans"));
             if (!reader.IsDBNull(reader.GetOrdinal("AllowUnlimitedScans")))
-                o._allowUnlimitedScans = reader.GetBoolean(reader.GetOrdinal("AllowUnlimitedScans"));
-            return o;
+                performance._allowUnlimitedScans = reader.GetBoolean(reader.GetOrdinal("AllowUnlimitedScans"));
+            return performance;
         }
 
         #endregion
@@ -169,7 +169,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Performance GetByPerformanceId(int performanceId)
         {
-            Performance o = null;
+            Performance returnValue = null;
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
 
@@ -184,7 +184,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 // Only the first matching row is turned into an object; any further matches are
                 // ignored.
                 if (reader.Read())
-                    o = CreateFromReader(reader);
+                    returnValue = CreateFromReader(reader);
                 reader.Close();
             }
             catch (Exception ex)
@@ -205,7 +205,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return returnValue;
         }
 
         #endregion

@@ -224,86 +224,86 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         internal static Scanner CreateFromReader(SqlCeDataReader reader)
         {
-            Scanner Scanner = new Scanner();
+            Scanner scanner = new Scanner();
 
             if (!reader.IsDBNull(reader.GetOrdinal("ScannerId")))
             {
-                Scanner._scannerId = reader.GetInt32(reader.GetOrdinal("ScannerId"));
+                scanner._scannerId = reader.GetInt32(reader.GetOrdinal("ScannerId"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("ScannerUid")))
             {
-                Scanner._scannerUid = reader.GetGuid(reader.GetOrdinal("ScannerUid"));
+                scanner._scannerUid = reader.GetGuid(reader.GetOrdinal("ScannerUid"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("Name")))
             {
-                Scanner._name = reader.GetString(reader.GetOrdinal("Name"));
+                scanner._name = reader.GetString(reader.GetOrdinal("Name"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("Description")))
             {
-                Scanner._description = reader.GetString(reader.GetOrdinal("Description"));
+                scanner._description = reader.GetString(reader.GetOrdinal("Description"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("GateId")))
             {
-                Scanner._gateId = reader.GetInt32(reader.GetOrdinal("GateId"));
+                scanner._gateId = reader.GetInt32(reader.GetOrdinal("GateId"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("Online")))
             {
-                Scanner._online = reader.GetBoolean(reader.GetOrdinal("Online"));
+                scanner._online = reader.GetBoolean(reader.GetOrdinal("Online"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("TicketSystemName")))
             {
-                Scanner._ticketSystemName = reader.GetString(reader.GetOrdinal("TicketSystemName"));
+                scanner._ticketSystemName = reader.GetString(reader.GetOrdinal("TicketSystemName"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("SwacScanBufferStartMinutes")))
             {
-                Scanner._swacScanBufferStartMinutes = reader.GetInt32(reader.GetOrdinal("SwacScanBufferStartMinutes"));
+                scanner._swacScanBufferStartMinutes = reader.GetInt32(reader.GetOrdinal("SwacScanBufferStartMinutes"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("SwacScanBufferEndMinutes")))
             {
-                Scanner._swacScanBufferEndMinutes = reader.GetInt32(reader.GetOrdinal("SwacScanBufferEndMinutes"));
+                scanner._swacScanBufferEndMinutes = reader.GetInt32(reader.GetOrdinal("SwacScanBufferEndMinutes"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("AllowLegacyScans")))
             {
-                Scanner._AllowLegacyScans = reader.GetBoolean(reader.GetOrdinal("AllowLegacyScans"));
+                scanner._AllowLegacyScans = reader.GetBoolean(reader.GetOrdinal("AllowLegacyScans"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("AllowOfflineScans")))
             {
-                Scanner._AllowOfflineScans = reader.GetBoolean(reader.GetOrdinal("AllowOfflineScans"));
+                scanner._AllowOfflineScans = reader.GetBoolean(reader.GetOrdinal("AllowOfflineScans"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("AllowReentry")))
             {
-                Scanner._AllowReentry = reader.GetBoolean(reader.GetOrdinal("AllowReentry"));
+                scanner._AllowReentry = reader.GetBoolean(reader.GetOrdinal("AllowReentry"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("AllScannersScanAll")))
             {
-                Scanner._AllScannersScanAll = reader.GetBoolean(reader.GetOrdinal("AllScannersScanAll"));
+                scanner._AllScannersScanAll = reader.GetBoolean(reader.GetOrdinal("AllScannersScanAll"));
             }
 
             if (!reader.IsDBNull(reader.GetOrdinal("ScannerConfigPassword")))
             {
-                Scanner._ScannerConfigPassword = reader.GetString(reader.GetOrdinal("ScannerConfigPassword"));
+                scanner._ScannerConfigPassword = reader.GetString(reader.GetOrdinal("ScannerConfigPassword"));
             }
 
             // The property is Mode but the column is ScannerMode. Insert and Update write the same
             // column name, so a rename must change all three places.
             if (!reader.IsDBNull(reader.GetOrdinal("ScannerMode")))
             {
-                Scanner._mode = reader.GetInt32(reader.GetOrdinal("ScannerMode"));
+                scanner._mode = reader.GetInt32(reader.GetOrdinal("ScannerMode"));
             }
 
-            return Scanner;
+            return scanner;
         }
         /// <summary>
         /// Removes any row with this id. A missing id deletes nothing and raises no error.

@@ -16,7 +16,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
     {
         public static Scans Get()
         {
-            Scans o = new Scans();
+            Scans scans = new Scans();
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
 
@@ -30,7 +30,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 while (reader.Read())
                 {
                     Scan item = Scan.CreateFromReader(reader);
-                    o.Add(item);
+                    scans.Add(item);
                 }
                 reader.Close();
             }
@@ -52,7 +52,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return scans;
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Scans GetUnexportedObneVioScans()
         {
-            Scans o = new Scans();
+            Scans scans = new Scans();
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
 
@@ -75,7 +75,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 while (reader.Read())
                 {
                     Scan item = Scan.CreateFromReader(reader);
-                    o.Add(item);
+                    scans.Add(item);
                 }
                 reader.Close();
             }
@@ -97,7 +97,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return scans;
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Int32 GetTornerelOfflineScanCount()
         {
-            Int32 o = 0;
+            Int32 count = 0;
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
             string sql = "";
@@ -121,7 +121,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 reader = cmd.ExecuteReader();
                 if (reader.Read() && !reader.IsDBNull(reader.GetOrdinal("ScanCount")))
                 {
-                    o = reader.GetInt32(reader.GetOrdinal("ScanCount"));
+                    count = reader.GetInt32(reader.GetOrdinal("ScanCount"));
                 }
                 reader.Close();
             }
@@ -143,7 +143,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return count;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Scans GetTornerelOfflineScans(int limit)
         {
-            Scans o = new Scans();
+            Scans scans = new Scans();
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
             string sql = "";
@@ -180,7 +180,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 while (reader.Read())
                 {
                     Scan item = Scan.CreateFromReader(reader);
-                    o.Add(item);
+                    scans.Add(item);
                 }
                 reader.Close();
             }
@@ -202,7 +202,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return scans;
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
         /// </summary>
         public static Scans GetByBarcode(string barcode)
         {
-            Scans o = new Scans();
+            Scans scans = new Scans();
             SqlCeConnection cn = null;
             SqlCeDataReader reader = null;
 
@@ -226,7 +226,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 while (reader.Read())
                 {
                     Scan item = Scan.CreateFromReader(reader);
-                    o.Add(item);
+                    scans.Add(item);
                 }
                 reader.Close();
             }
@@ -248,7 +248,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.Data
                 catch { }
             }
 
-            return o;
+            return scans;
         }
 
 
