@@ -33,9 +33,9 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         #endregion
 
         #region Threads
-        private Thread connectionState;
-        private Thread syncData;
-        private Thread checkForUpdates;
+        private Thread connectionStateThread;
+        private Thread syncDataThread;
+        private Thread checkForUpdatesThread;
         #endregion
 
         #region Threads Controls
@@ -226,10 +226,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         {
             // Set the threads to cancel their execution when done
             connectionStateRunning = false;
-            if (connectionState.IsAlive) connectionState.Priority = ThreadPriority.Highest;
+            if (connectionStateThread.IsAlive) connectionStateThread.Priority = ThreadPriority.Highest;
 
             syncDataRunning = false;
-            if (syncData.IsAlive) syncData.Priority = ThreadPriority.Highest;
+            if (syncDataThread.IsAlive) syncDataThread.Priority = ThreadPriority.Highest;
         }
 
         public void AbortSyncThreads()
@@ -237,8 +237,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             try
             {
                 // Wait until the threads are cancelled
-                connectionState.Join(5000);
-                syncData.Join(5000);
+                connectionStateThread.Join(5000);
+                syncDataThread.Join(5000);
             }
             catch (ThreadStateException tse)
             {
@@ -263,20 +263,20 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             connectionStateRunning = true;
             syncDataRunning = true;
 
-            connectionState = new Thread(ConnectionStateDoWork);
-            connectionState.Priority = ThreadPriority.Highest;
-            connectionState.IsBackground = true;
-            connectionState.Start();
+            connectionStateThread = new Thread(ConnectionStateDoWork);
+            connectionStateThread.Priority = ThreadPriority.Highest;
+            connectionStateThread.IsBackground = true;
+            connectionStateThread.Start();
 
-            syncData = new Thread(SyncDataDoWork);
-            syncData.Priority = ThreadPriority.Lowest;
-            syncData.IsBackground = true;
-            syncData.Start();
+            syncDataThread = new Thread(SyncDataDoWork);
+            syncDataThread.Priority = ThreadPriority.Lowest;
+            syncDataThread.IsBackground = true;
+            syncDataThread.Start();
 
-            checkForUpdates = new Thread(CheckForUpdatesDoWork);
-            checkForUpdates.Priority = ThreadPriority.Lowest;
-            checkForUpdates.IsBackground = true;
-            checkForUpdates.Start();
+            checkForUpdatesThread = new Thread(CheckForUpdatesDoWork);
+            checkForUpdatesThread.Priority = ThreadPriority.Lowest;
+            checkForUpdatesThread.IsBackground = true;
+            checkForUpdatesThread.Start();
         }
 
         private void EnableScannerNotifications()
@@ -306,7 +306,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     VerifyWebsiteConnectivity();
                     Thread.Sleep(1000);
                 }
-                connectionState.Abort();
+                connectionStateThread.Abort();
             }
             catch (ThreadStateException tse)
             {
@@ -384,11 +384,11 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                         {
                                             // Wait 3 minutes if the program is syncying
                                             int minutesElapsed = 0;
-                                            DateTime startingMinutes = DateTime.Now;
+                                            DateTime waitStart = DateTime.Now;
                                             while (ServiceManager.Syncing && minutesElapsed < 3)
                                             {
                                                 Application.DoEvents();
-                                                minutesElapsed = (DateTime.Now - startingMinutes).Minutes;
+                                                minutesElapsed = (DateTime.Now - waitStart).Minutes;
                                             }
 
                                             // Stop The Sync Process
@@ -469,7 +469,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     SyncData(false);
                     Thread.Sleep(300000); // 1000 = 1 Second | 300000 = 5 Minutes
                 }
-                syncData.Abort();
+                syncDataThread.Abort();
             }
             catch (ThreadStateException tse)
             {
@@ -508,30 +508,25 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         {
             Scans scans;
             SyncResult syncResult;
-            Data.Scanner Scanner;
+            Data.Scanner updatedScanner;
             Data.Scanner scanner;
-            Tornerel.TornerelValidateResult fResult;
 
             try
             {
                 if (ScannerManager.Online && !ServiceManager.Syncing)
                 {
                     ServiceManager.Syncing = true;
-                    fResult = new Tornerel.TornerelValidateResult();
-                    fResult.Message = ResourceManager.Validation.GetString("TornerelGenericError");
-                    fResult.isValidScan = false;
-                    fResult.isScanValidatedByTornerel = true;
                     List<ScannerService.Scan> serviceScans = new List<ScannerService.Scan>();
 
                     scans = Scans.GetUnexportedObneVioScans();
-                    int BarcodeTypeVal = 0;
+                    int barcodeType = 0;
                     scans.ForEach((s) =>
                     {
-                        BarcodeTypeVal = (int)Barcode.getBarcodeTypeByBarcode(s.Barcode);
+                        barcodeType = (int)Barcode.getBarcodeTypeByBarcode(s.Barcode);
 
-                        if (BarcodeTypeVal == (int)Barcode.BarcodeType.Ticket || BarcodeTypeVal == (int)Barcode.BarcodeType.Unlimited || BarcodeTypeVal == (int)Barcode.BarcodeType.GenericCode)
+                        if (barcodeType == (int)Barcode.BarcodeType.Ticket || barcodeType == (int)Barcode.BarcodeType.Unlimited || barcodeType == (int)Barcode.BarcodeType.GenericCode)
                         {
-                            serviceScans.Add(new LorleTec.Obnevio.AccessControl.Scanner.ScannerService.Scan()
+                            serviceScans.Add(new ScannerService.Scan()
                             {
                                 Barcode = s.Barcode,
                                 Message = s.Message,
@@ -566,7 +561,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                 // Update the scanner information if the scanner already exists
                                 if (syncResult.Scanner != null)
                                 {
-                                    scanner = LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerBase.GetByScannerId(syncResult.Scanner.AccessControlScannerId);
+                                    scanner = Data.ScannerBase.GetByScannerId(syncResult.Scanner.AccessControlScannerId);
                                     if (scanner != null)
                                     {
                                         ScannerManager.ScannerId = syncResult.Scanner.AccessControlScannerId;
@@ -589,22 +584,22 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                         ScannerManager.ScannerConfigPassword = syncResult.ScannerConfigPassword;
 
                                         // Update the database
-                                        Scanner = new Data.Scanner();
-                                        Scanner.ScannerId = syncResult.Scanner.AccessControlScannerId;
-                                        Scanner.ScannerUid = syncResult.Scanner.ScannerUid;
-                                        Scanner.Name = syncResult.Scanner.Name;
-                                        Scanner.Description = syncResult.Scanner.Description;
-                                        Scanner.GateId = syncResult.Scanner.GateId;
-                                        Scanner.TicketSystemName = ScannerManager.TicketSystemName;
-                                        Scanner.SwacScanBufferStartMinutes = ScannerManager.SwacScanBufferStartMinutes;
-                                        Scanner.SwacScanBufferEndMinutes = ScannerManager.SwacScanBufferEndMinutes;
-                                        Scanner.AllowLegacyScans = ScannerManager.AllowLegacyScans;
-                                        Scanner.AllowOfflineScans = ScannerManager.AllowOfflineScans;
-                                        Scanner.AllowReentry = ScannerManager.AllowReentry;
-                                        Scanner.AllScannersScanAll = ScannerManager.AllScannersScanAll;
-                                        Scanner.ScannerConfigPassword = ScannerManager.ScannerConfigPassword;
-                                        Scanner.Mode = ScannerManager.Mode;
-                                        ScannerBase.Update(Scanner);
+                                        updatedScanner = new Data.Scanner();
+                                        updatedScanner.ScannerId = syncResult.Scanner.AccessControlScannerId;
+                                        updatedScanner.ScannerUid = syncResult.Scanner.ScannerUid;
+                                        updatedScanner.Name = syncResult.Scanner.Name;
+                                        updatedScanner.Description = syncResult.Scanner.Description;
+                                        updatedScanner.GateId = syncResult.Scanner.GateId;
+                                        updatedScanner.TicketSystemName = ScannerManager.TicketSystemName;
+                                        updatedScanner.SwacScanBufferStartMinutes = ScannerManager.SwacScanBufferStartMinutes;
+                                        updatedScanner.SwacScanBufferEndMinutes = ScannerManager.SwacScanBufferEndMinutes;
+                                        updatedScanner.AllowLegacyScans = ScannerManager.AllowLegacyScans;
+                                        updatedScanner.AllowOfflineScans = ScannerManager.AllowOfflineScans;
+                                        updatedScanner.AllowReentry = ScannerManager.AllowReentry;
+                                        updatedScanner.AllScannersScanAll = ScannerManager.AllScannersScanAll;
+                                        updatedScanner.ScannerConfigPassword = ScannerManager.ScannerConfigPassword;
+                                        updatedScanner.Mode = ScannerManager.Mode;
+                                        ScannerBase.Update(updatedScanner);
                                         Performances.GetCurrent().ForEach(performance =>
                                         {
                                             performance.ScanStart = performance.StartDate.AddMinutes(ScannerManager.SwacScanBufferStartMinutes.Negate());
@@ -618,10 +613,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                 // Update/Insert The Performances
                                 syncResult.Performances.ForEach(e =>
                                 {
-                                    Data.Performance perf = LorleTec.Obnevio.AccessControl.Scanner.Data.PerformanceBase.GetByPerformanceId(e.PerformanceId);
+                                    Data.Performance existingPerformance = Data.PerformanceBase.GetByPerformanceId(e.PerformanceId);
 
                                     // Insert/Update the Performance
-                                    if (perf == null)
+                                    if (existingPerformance == null)
                                     {
                                         Data.Performance performance = new Data.Performance();
                                         performance.PerformanceId = e.PerformanceId;
@@ -658,170 +653,170 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                 // Update/Insert The Events
                                 syncResult.Events.ForEach(e =>
                                 {
-                                    Data.Event scanEvent = LorleTec.Obnevio.AccessControl.Scanner.Data.EventBase.GetByEventId(e.EventId);
+                                    Data.Event existingEvent = Data.EventBase.GetByEventId(e.EventId);
 
                                     // Insert/Update the Event
-                                    if (scanEvent == null)
+                                    if (existingEvent == null)
                                     {
                                         Data.Event evnt = new Data.Event();
                                         evnt.EventId = e.EventId;
                                         evnt.Name = e.Name;
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.EventBase.Insert(evnt);
+                                        Data.EventBase.Insert(evnt);
                                     }
                                     else
                                     {
                                         Data.Event evnt = new Data.Event();
                                         evnt.EventId = e.EventId;
                                         evnt.Name = e.Name;
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.EventBase.Update(evnt);
+                                        Data.EventBase.Update(evnt);
                                     }
                                 });
                                 // Update/Insert The Gates
                                 syncResult.Gates.ForEach(e =>
                                 {
-                                    Data.Gate gate = LorleTec.Obnevio.AccessControl.Scanner.Data.GateBase.GetByGateId(e.GateId);
+                                    Data.Gate existingGate = Data.GateBase.GetByGateId(e.GateId);
 
                                     // Insert/Update the Gate
-                                    if (gate == null)
+                                    if (existingGate == null)
                                     {
-                                        Data.Gate gate2 = new Data.Gate();
-                                        gate2.GateId = e.GateId;
-                                        gate2.Name = e.Name;
+                                        Data.Gate gate = new Data.Gate();
+                                        gate.GateId = e.GateId;
+                                        gate.Name = e.Name;
 
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.GateBase.Insert(gate2);
+                                        Data.GateBase.Insert(gate);
                                     }
                                     else
                                     {
-                                        Data.Gate gate2 = new Data.Gate();
-                                        gate2.GateId = e.GateId;
-                                        gate2.Name = e.Name;
+                                        Data.Gate gate = new Data.Gate();
+                                        gate.GateId = e.GateId;
+                                        gate.Name = e.Name;
 
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.GateBase.Update(gate2);
+                                        Data.GateBase.Update(gate);
                                     }
                                 });
                                 // Insert The Scanner Events
                                 syncResult.ScannerEvents.ForEach(e =>
                                 {
-                                    Data.ScannerEvent scannerEvent = LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerEventBase.GetByScannerIdEventId(
+                                    Data.ScannerEvent existingScannerEvent = Data.ScannerEventBase.GetByScannerIdEventId(
                                         e.AccessControlScannerId,
                                         e.EventId
                                     );
 
                                     // Insert the ScannerEvent
-                                    if (scannerEvent == null)
+                                    if (existingScannerEvent == null)
                                     {
-                                        Data.ScannerEvent scannerEvent2 = new Data.ScannerEvent();
-                                        scannerEvent2.ScannerId = e.AccessControlScannerId;
-                                        scannerEvent2.EventId = e.EventId;
+                                        Data.ScannerEvent scannerEvent = new Data.ScannerEvent();
+                                        scannerEvent.ScannerId = e.AccessControlScannerId;
+                                        scannerEvent.EventId = e.EventId;
 
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerEventBase.Insert(scannerEvent2);
+                                        Data.ScannerEventBase.Insert(scannerEvent);
                                     }
                                 });
                                 // Insert The Scanner Performances
                                 syncResult.ScannerPerformances.ForEach(e =>
                                 {
-                                    Data.ScannerPerformance scannerPerformance = LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerPerformanceBase.GetByScannerIdPerformanceId(
+                                    Data.ScannerPerformance existingScannerPerformance = Data.ScannerPerformanceBase.GetByScannerIdPerformanceId(
                                         e.AccessControlScannerId,
                                         e.PerformanceId
                                     );
 
                                     // Insert the ScannerPerformance
-                                    if (scannerPerformance == null)
+                                    if (existingScannerPerformance == null)
                                     {
-                                        Data.ScannerPerformance scannerPerformance2 = new Data.ScannerPerformance();
-                                        scannerPerformance2.ScannerId = e.AccessControlScannerId;
-                                        scannerPerformance2.PerformanceId = e.PerformanceId;
+                                        Data.ScannerPerformance scannerPerformance = new Data.ScannerPerformance();
+                                        scannerPerformance.ScannerId = e.AccessControlScannerId;
+                                        scannerPerformance.PerformanceId = e.PerformanceId;
 
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerPerformanceBase.Insert(scannerPerformance2);
+                                        Data.ScannerPerformanceBase.Insert(scannerPerformance);
                                     }
                                 });
                                 // Update/Insert The BarcodeScrambleKeyMatrices
                                 syncResult.BarcodeScrambleKeyMatrices.ForEach(e =>
                                 {
-                                    Data.BarcodeScrambleKeyMatrice matrix = LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatriceBase.GetByBarcodeScrambleKeyMatrixId(e.BarcodeScrambleKeyMatrixId);
+                                    Data.BarcodeScrambleKeyMatrice existingMatrix = Data.BarcodeScrambleKeyMatriceBase.GetByBarcodeScrambleKeyMatrixId(e.BarcodeScrambleKeyMatrixId);
 
                                     // Insert/Update the Barcode Scramble Matrix
-                                    if (matrix == null)
+                                    if (existingMatrix == null)
                                     {
-                                        Data.BarcodeScrambleKeyMatrice matrix2 = new Data.BarcodeScrambleKeyMatrice();
-                                        matrix2.BarcodeScrambleKeyMatrixId = e.BarcodeScrambleKeyMatrixId;
-                                        matrix2.MatrixId = e.MatrixId;
-                                        matrix2.Search = e.Search;
-                                        matrix2.Replace = e.Replace;
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatriceBase.Insert(matrix2);
+                                        Data.BarcodeScrambleKeyMatrice matrix = new Data.BarcodeScrambleKeyMatrice();
+                                        matrix.BarcodeScrambleKeyMatrixId = e.BarcodeScrambleKeyMatrixId;
+                                        matrix.MatrixId = e.MatrixId;
+                                        matrix.Search = e.Search;
+                                        matrix.Replace = e.Replace;
+                                        Data.BarcodeScrambleKeyMatriceBase.Insert(matrix);
                                     }
                                     else
                                     {
-                                        Data.BarcodeScrambleKeyMatrice matrix2 = new Data.BarcodeScrambleKeyMatrice();
-                                        matrix2.BarcodeScrambleKeyMatrixId = e.BarcodeScrambleKeyMatrixId;
-                                        matrix2.MatrixId = e.MatrixId;
-                                        matrix2.Search = e.Search;
-                                        matrix2.Replace = e.Replace;
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatriceBase.Update(matrix2);
+                                        Data.BarcodeScrambleKeyMatrice matrix = new Data.BarcodeScrambleKeyMatrice();
+                                        matrix.BarcodeScrambleKeyMatrixId = e.BarcodeScrambleKeyMatrixId;
+                                        matrix.MatrixId = e.MatrixId;
+                                        matrix.Search = e.Search;
+                                        matrix.Replace = e.Replace;
+                                        Data.BarcodeScrambleKeyMatriceBase.Update(matrix);
                                     }
                                 });
                                 // Update/Insert The UnlimitedBarcodes
                                 syncResult.UnlimitedBarcodes.ForEach(e =>
                                 {
-                                    Data.UnlimitedBarcode unlimitedBarcode = LorleTec.Obnevio.AccessControl.Scanner.Data.UnlimitedBarcodeBase.GetByOrderLineItemId(e.OrderLineItemId);
+                                    Data.UnlimitedBarcode existingUnlimitedBarcode = Data.UnlimitedBarcodeBase.GetByOrderLineItemId(e.OrderLineItemId);
 
                                     // Insert/Update the UnlimitedBarcode
-                                    if (unlimitedBarcode == null)
+                                    if (existingUnlimitedBarcode == null)
                                     {
-                                        Data.UnlimitedBarcode unlimitedBarcode2 = new Data.UnlimitedBarcode();
-                                        unlimitedBarcode2.OrderLineItemId = e.OrderLineItemId;
-                                        unlimitedBarcode2.Barcode = e.Barcode;
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.UnlimitedBarcodeBase.Insert(unlimitedBarcode2);
+                                        Data.UnlimitedBarcode unlimitedBarcode = new Data.UnlimitedBarcode();
+                                        unlimitedBarcode.OrderLineItemId = e.OrderLineItemId;
+                                        unlimitedBarcode.Barcode = e.Barcode;
+                                        Data.UnlimitedBarcodeBase.Insert(unlimitedBarcode);
                                     }
                                     else
                                     {
-                                        Data.UnlimitedBarcode unlimitedBarcode2 = new Data.UnlimitedBarcode();
-                                        unlimitedBarcode2.OrderLineItemId = e.OrderLineItemId;
-                                        unlimitedBarcode2.Barcode = e.Barcode;
-                                        LorleTec.Obnevio.AccessControl.Scanner.Data.UnlimitedBarcodeBase.Update(unlimitedBarcode2);
+                                        Data.UnlimitedBarcode unlimitedBarcode = new Data.UnlimitedBarcode();
+                                        unlimitedBarcode.OrderLineItemId = e.OrderLineItemId;
+                                        unlimitedBarcode.Barcode = e.Barcode;
+                                        Data.UnlimitedBarcodeBase.Update(unlimitedBarcode);
                                     }
                                 });
                                 // Delete The Events
                                 syncResult.DeletedEvents.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.EventBase.DeleteByEventId(e.EventId);
+                                    Data.EventBase.DeleteByEventId(e.EventId);
                                 });
                                 // Delete The Performances
                                 syncResult.DeletedPerformances.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.PerformanceBase.DeleteByPerformanceId(e.PerformanceId);
+                                    Data.PerformanceBase.DeleteByPerformanceId(e.PerformanceId);
                                 });
                                 // Delete The Gates
                                 syncResult.DeletedGates.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.GateBase.DeleteByGateId(e.GateId);
+                                    Data.GateBase.DeleteByGateId(e.GateId);
                                 });
                                 // Delete The Scanner
                                 if (syncResult.DeletedScanner != null)
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerBase.DeleteByScannerId(syncResult.DeletedScanner.AccessControlScannerId);
+                                    Data.ScannerBase.DeleteByScannerId(syncResult.DeletedScanner.AccessControlScannerId);
                                 // Delete The ScannerEvents
                                 syncResult.DeletedScannerEvents.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerEventBase.DeleteByEventId(e.EventId);
+                                    Data.ScannerEventBase.DeleteByEventId(e.EventId);
                                 });
                                 // Delete The ScannerPerformances
                                 syncResult.DeletedScannerPerformances.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.ScannerPerformanceBase.DeleteByPerformanceId(e.PerformanceId);
+                                    Data.ScannerPerformanceBase.DeleteByPerformanceId(e.PerformanceId);
                                 });
                                 // Delete The BarcodeScrambleKeyMatrices
                                 syncResult.DeletedBarcodeScrambleKeyMatrices.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatriceBase.DeleteByBarcodeScrambleKeyMatrixId(e.BarcodeScrambleKeyMatrixId);
+                                    Data.BarcodeScrambleKeyMatriceBase.DeleteByBarcodeScrambleKeyMatrixId(e.BarcodeScrambleKeyMatrixId);
                                 });
                                 // Delete The UnlimitedBarcodes
                                 syncResult.DeletedUnlimitedBarcodes.ForEach(e =>
                                 {
-                                    LorleTec.Obnevio.AccessControl.Scanner.Data.UnlimitedBarcodeBase.DeleteByOrderLineItemId(e.OrderLineItemId);
+                                    Data.UnlimitedBarcodeBase.DeleteByOrderLineItemId(e.OrderLineItemId);
                                 });
 
                                 /* Mark the uploaded scans as exported and delete those that are no longer needed */
-                                string descrambledbarcode = "";
+                                string descrambledBarcode = "";
                                 int performanceId = 0;
                                 bool deleteScan = false;
                                 Data.Performance scanPerformance = new Data.Performance();
@@ -839,8 +834,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                             break;
                                         case (int)Barcode.BarcodeType.Ticket:
 
-                                            descrambledbarcode = Barcode.DescrambleSkiDataBarcode(s.Barcode);
-                                            performanceId = Convert.ToInt32(descrambledbarcode.Substring(3, 4));
+                                            descrambledBarcode = Barcode.DescrambleSkiDataBarcode(s.Barcode);
+                                            performanceId = Convert.ToInt32(descrambledBarcode.Substring(3, 4));
 
                                             scanPerformance = Data.PerformanceBase.GetByPerformanceId(performanceId);
 
@@ -1021,7 +1016,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
         private void SetOnlineStatus(bool online)
         {
-            LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner scanner = ScannerBase.GetByScannerUid(ScannerManager.ScannerUid);
+            Data.Scanner scanner = ScannerBase.GetByScannerUid(ScannerManager.ScannerUid);
             if (scanner != null)
             {
                 ScannerManager.Online = online;
@@ -1049,8 +1044,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
         public void SetScannerModeImage(int mode)
         {
-            if (mode == 0) 
-                mode = 1;
+            if (mode == (int)ScanType.Unknown) 
+                mode = (int)ScanType.Entry;
 
             if (this.InvokeRequired)
             {
