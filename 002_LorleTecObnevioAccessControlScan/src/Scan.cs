@@ -136,7 +136,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             // 
             this.ClockTimer.Enabled = true;
             this.ClockTimer.Interval = 500;
-            this.ClockTimer.Tick += new System.EventHandler(this.timer1_Tick);
+            this.ClockTimer.Tick += new System.EventHandler(this.ClockTimer_Tick);
             // 
             // Clock
             // 
@@ -355,13 +355,13 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         /// </summary>
         private void SetDecoders()
         {
-            Symbol.Barcode.DecoderAPI.dpI2OF5 settings = this.barcodeReader.Decoders.I2OF5;
+            Symbol.Barcode.DecoderAPI.dpI2OF5 i2of5Settings = this.barcodeReader.Decoders.I2OF5;
             Symbol.Barcode.DecoderAPI.dpCODE128 code128Settings = this.barcodeReader.Decoders.CODE128;
 
             // Symbols outside these lengths are not decoded: I2OF5 takes 9 to 25 characters, Code
             // 128 takes 8 to 25.
-            settings.MinimumLength = 9;
-            settings.MaximumLength = 25;
+            i2of5Settings.MinimumLength = 9;
+            i2of5Settings.MaximumLength = 25;
 
             code128Settings.MinimumLength = 8;
             code128Settings.MaximumLength = 25;
@@ -717,7 +717,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             Data.Scan scan = null;
             // This stays 0 until the offline prior-scan lookup completes, so errors raised before
             // that report ScanType 0.
-            resultScannerMode = 0;
+            resultScannerMode = (int)ScanType.Unknown;
 
             // isError is set only by the catches. Ordinary rejections such as ReEntryNotPermitted
             // leave it false, so ProcessBarcode shows them as Invalid rather than Error.
@@ -757,7 +757,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                         {
                             Message = ResourceManager.Validation.GetString("ConnectionLost"),
                             Successful = false,
-                            ScanType = 0,
+                            ScanType = (int)ScanType.Unknown,
                             IsError = true
                         };
                         return unknownResult;
@@ -998,10 +998,9 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         /// <returns></returns>
         private Data.Scan InsertScan(string barcode, bool successful, string message, int barcodeType, int scanType)
         {
-            Data.Scan scan;
             // ScannerMode stores the raw current mode and ScanType stores the possibly converted
             // result mode. isLastScanEntry relies on ScannerMode.
-            Data.Scan s = new Data.Scan()
+            Data.Scan newScan = new Data.Scan()
             {
                 Barcode = barcode,
                 Successful = successful,
@@ -1013,8 +1012,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             };
             // The object Data.Scan.Insert returns is what Validate reads Successful and Message
             // from.
-            scan = Data.Scan.Insert(s);
-            return scan;
+            return Data.Scan.Insert(newScan);
         }
 
         /// <summary>
@@ -1027,10 +1025,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             // This reads ScannerMode, the mode the scanner was in when the scan was stored, not
             // the resulting ScanType. A scan recorded as Reentry while in Entry mode therefore
             // still counts as an entry.
-            Data.Scan isEntry = Data.Scan.GetByBarcodeSuccessful(barcode, true);
-            if (isEntry != null)
+            Data.Scan lastSuccessfulScan = Data.Scan.GetByBarcodeSuccessful(barcode, true);
+            if (lastSuccessfulScan != null)
             {
-                if (isEntry.ScannerMode == (int)ScanType.Entry)
+                if (lastSuccessfulScan.ScannerMode == (int)ScanType.Entry)
                     return true;
                 else
                     return false;
@@ -1047,16 +1045,14 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         private SSR.ValidateResult ValidateTornerel(bool online, string barcode)
         {
             SSR.ValidateResult result = new SSR.ValidateResult();
-            Tornerel.TornerelValidateResult value = new Tornerel.TornerelValidateResult();
-            string strGenericTornerelError = ResourceManager.Validation.GetString("TornerelGenericError");
+            Tornerel.TornerelValidateResult tornerelResult;
 
             try
             {
-                value = Tornerel.ValidateBarcode(online, barcode);
+                tornerelResult = Tornerel.ValidateBarcode(online, barcode);
 
-                result.Successful = value.isValidScan;
-                result.Message = value.Message;
-                value = null;
+                result.Successful = tornerelResult.isValidScan;
+                result.Message = tornerelResult.Message;
 
                 return result;
             }
@@ -1239,7 +1235,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void timer1_Tick(object sender, EventArgs e)
+        private void ClockTimer_Tick(object sender, EventArgs e)
         {
             //Crash log shows this could be cross threaded -- need invoke
             if (InvokeRequired)
@@ -1266,8 +1262,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         {
             try
             {
-                int scannerMode = (int)ScanType.Entry;
-                scannerMode = ScannerManager.Mode;
+                int scannerMode = ScannerManager.Mode;
                 if (scannerMode == (int)ScanType.Unknown)//unknown 0 is shown as entry 1
                 {
                     scannerMode = (int)ScanType.Entry;
