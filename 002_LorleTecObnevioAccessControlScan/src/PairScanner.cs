@@ -35,13 +35,13 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
      
 
-        private enum pairModes
+        private enum PairMode
         {
             NotPaired = 0,
             Paired = 1,
             PairedNeedsSync = 2
         }
-        private pairModes pairMode;
+        private PairMode pairMode;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -227,8 +227,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 string file = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\Logo.jpg";
                 if (File.Exists(file))
                 {
-                    Image i = new Bitmap(file);
-                    ScannerManager.Logo = i;
+                    ScannerManager.Logo = new Bitmap(file);
                 }
             }
             catch (Exception e)
@@ -317,10 +316,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
             // Only the first stored scanner record is used. Its presence alone marks the device as
             // paired, and null strings become empty.
-            LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner scanner = Scanners.Get().FirstOrDefault();
+            Data.Scanner scanner = Scanners.Get().FirstOrDefault();
             if (scanner != null)
             {
-                pairMode = pairModes.Paired;
+                pairMode = PairMode.Paired;
 
                 ScannerManager.ScannerId = scanner.ScannerId;
                 ScannerManager.ScannerUid = scanner.ScannerUid;
@@ -352,7 +351,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
             // always setting the display to Pairing screen, 
             // just in case something goes wrong in the middle
-            ScannerManager.Mode = 1;
+            ScannerManager.Mode = (int)ScanType.Entry;
 
             Cursor.Current = Cursors.WaitCursor;
             // DoEvents lets the wait cursor paint before the blocking database read.
@@ -381,7 +380,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 Cursor.Current = Cursors.Default;
 
                 // All the data was not synced during the initial sync, overview the PairScanner screen
-                pairMode = pairModes.PairedNeedsSync;
+                pairMode = PairMode.PairedNeedsSync;
                 // Pair becomes a retry button that only syncs. The password fields are hidden
                 // because pairing itself already succeeded.
                 Pair.Focus();
@@ -402,7 +401,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             }
 
             // reset the screen in case the user comes back to the PairScanner that PairScanner looks new (wait state has ended)
-            pairMode = pairModes.NotPaired;
+            pairMode = PairMode.NotPaired;
             Password.Text = string.Empty;
             Password.Visible = true;
             Password.Focus();
@@ -430,22 +429,21 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
             switch (pairMode)
             {
-                case pairModes.NotPaired:
+                case PairMode.NotPaired:
 
                     ResponseMessage.Text = "Pairing device.  Please wait...";
                     Application.DoEvents();
 
                     // pairing is a stopping point for FILL mode, so the screen will display Pairing
-                    ScannerManager.Mode = 1;
+                    ScannerManager.Mode = (int)ScanType.Entry;
 
                     // setting the connection url to Dev/Prod
-                    ScannerService.ScannerService WS = new LorleTec.Obnevio.AccessControl.Scanner.ScannerService.ScannerService();
-                    LorleTec.Obnevio.AccessControl.Scanner.Data.ServiceSettings ss = ServiceSettings.Get();
+                    Data.ServiceSettings serviceSettings = ServiceSettings.Get();
                     // Tags are "dev" or "prod" from the designer. The choice is saved and the URL
                     // set before any service call, so the password lookup already goes to the
                     // chosen site.
-                    ss.connectToDev = ((string)selectedRadioButton.Tag).ToString() == "dev";
-                    ServiceSettings.Update(ss);
+                    serviceSettings.connectToDev = (string)selectedRadioButton.Tag == "dev";
+                    ServiceSettings.Update(serviceSettings);
                     ServiceManager.SetURL();
 
                     Guid deviceUID = Guid.Empty;
@@ -455,8 +453,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     // 20-byte hash is sent for both the lookup and Pair. For example, "  abc " and
                     // "abc" give the same hash, and non-ASCII characters become '?'.
                     SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
-                    byte[] buffer1 = Encoding.ASCII.GetBytes(Password.Text.Trim());
-                    byte[] hashResult = sha1.ComputeHash(buffer1);
+                    byte[] passwordBytes = Encoding.ASCII.GetBytes(Password.Text.Trim());
+                    byte[] hashResult = sha1.ComputeHash(passwordBytes);
                     sha1.Clear();
 
                     systemUID = ServiceManager.GetSystemUIDByPassword(hashResult);
@@ -480,16 +478,16 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                             deviceUID = Guid.NewGuid();
                         }
 
-                        ScannerService.PairResult pr = ServiceManager.Pair(deviceUID, hashResult);
+                        ScannerService.PairResult pairResult = ServiceManager.Pair(deviceUID, hashResult);
 
-                        if (pr != null)
+                        if (pairResult != null)
                         {
-                            if (pr.Successful == true)
+                            if (pairResult.Successful == true)
                             {
                                 // A new pairing starts with empty name, description and config
                                 // password and zero scan buffers. Only id, uid, config password
                                 // and mode go into the stored record.
-                                ScannerManager.ScannerId = pr.AccessControlScannerId;
+                                ScannerManager.ScannerId = pairResult.AccessControlScannerId;
                                 ScannerManager.ScannerUid = deviceUID;
                                 ScannerManager.Name = string.Empty;
                                 ScannerManager.Description = string.Empty;
@@ -498,15 +496,15 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                                 ScannerManager.SwacScanBufferEndMinutes = 0;
                                 ScannerManager.ScannerConfigPassword = "";
 
-                                LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner s = new LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner();
-                                s.ScannerId = ScannerManager.ScannerId;
-                                s.ScannerUid = ScannerManager.ScannerUid;
-                                s.ScannerConfigPassword = ScannerManager.ScannerConfigPassword;
-                                s.Mode = ScannerManager.Mode;
+                                Data.Scanner newScanner = new Data.Scanner();
+                                newScanner.ScannerId = ScannerManager.ScannerId;
+                                newScanner.ScannerUid = ScannerManager.ScannerUid;
+                                newScanner.ScannerConfigPassword = ScannerManager.ScannerConfigPassword;
+                                newScanner.Mode = ScannerManager.Mode;
                                 // The record is stored before syncing. If the sync fails, a later
                                 // start still finds it in ConfirmScannerPairing and only retries
                                 // the sync instead of asking for the password again.
-                                LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner.Insert(s);
+                                Data.Scanner.Insert(newScanner);
 
                                 TrySync();
 
@@ -514,7 +512,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                             else
                             {
                                 // On refusal, the server's own message is shown as is.
-                                ResponseMessage.Text = pr.Message;
+                                ResponseMessage.Text = pairResult.Message;
                             }
                         }
                         else
@@ -528,7 +526,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     }
                     break;
 
-                case pairModes.PairedNeedsSync:
+                case PairMode.PairedNeedsSync:
                     ResponseMessage.Text = "Retrieving data.  Please wait...";
                     Application.DoEvents();
 
@@ -592,7 +590,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             LoadTimer.Enabled = false;
             // Only a device found paired at start advances on its own. NotPaired waits for the
             // Pair button.
-            if (pairMode == pairModes.Paired)
+            if (pairMode == PairMode.Paired)
             {
                 if (HasEnoughDataForScanning())
                 {
@@ -602,7 +600,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 {
                     // Set before TrySync so the Pair button offers a data retry rather than a new
                     // pairing if the sync fails.
-                    pairMode = pairModes.PairedNeedsSync;
+                    pairMode = PairMode.PairedNeedsSync;
                     TrySync();
                 }
             }
@@ -614,10 +612,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
         private bool HasEnoughDataForScanning()
         {
-            int CountOfKeyMatrix = LorleTec.Obnevio.AccessControl.Scanner.Data.BarcodeScrambleKeyMatrices.GetCount();
+            int keyMatrixCount = BarcodeScrambleKeyMatrices.GetCount();
             // True only with at least 100 stored key matrices. Fewer sends an already paired
             // device into a sync first.
-            if (CountOfKeyMatrix >= 100) { return true; }
+            if (keyMatrixCount >= 100) { return true; }
 
             return false;
         }
