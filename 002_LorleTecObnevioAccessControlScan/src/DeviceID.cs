@@ -41,41 +41,39 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 		/// <summary>  
 		/// Gets a string version of the unique device ID that is based upon the actual device's unique ID.  
 		/// </summary>  
-		public static string GetDeviceIDHash(string TicketSystemName)
+		public static string GetDeviceIDHash(string ticketSystemName)
 		{
 			try
 			{
 				// The name is mixed into the device ID, so the same device gives a different ID
 				// for each ticket system name.
-				string applicationData = TicketSystemName;
+				string applicationData = ticketSystemName;
 				byte[] applicationDataBytes = new byte[applicationData.Length];
 
-                int appData;
-                for (appData = 0; appData < applicationData.Length; appData++)
+                for (int i = 0; i < applicationData.Length; i++)
 				{
 					// Only the low byte of each char is kept, so names that differ only above 0xFF
 					// give the same bytes.
-					applicationDataBytes[appData] = (byte)applicationData[appData];
+					applicationDataBytes[i] = (byte)applicationData[i];
 				}
 
-				int applicationDatSize = applicationDataBytes.Length;
+				int applicationDataSize = applicationDataBytes.Length;
 				int deviceIdVersion = 1;
 
 				byte[] bDeviceIDOutput = new byte[20];
 				uint dwDeviceIDOutputSize = (uint)bDeviceIDOutput.Length;
 
 				// A failed call throws here and ends in the catch below, not in an all-zero ID.
-				Marshal.ThrowExceptionForHR(GetDeviceUniqueID(applicationDataBytes, applicationDatSize, deviceIdVersion, bDeviceIDOutput, out dwDeviceIDOutputSize));
+				Marshal.ThrowExceptionForHR(GetDeviceUniqueID(applicationDataBytes, applicationDataSize, deviceIdVersion, bDeviceIDOutput, out dwDeviceIDOutputSize));
 
 				string deviceid = "";
-                int hashedTN;
-                for (hashedTN = 0; hashedTN < bDeviceIDOutput.Length; hashedTN++)
+                for (int i = 0; i < bDeviceIDOutput.Length; i++)
 				{
 					// A dash goes before bytes 4, 6, 8 and 10, which gives groups of 8-4-4-4-20
 					// hex digits. The last group is longer than a Guid's, so this string does not
 					// parse as a Guid.
-					if (hashedTN == 4 || hashedTN == 6 || hashedTN == 8 || hashedTN == 10) deviceid += string.Format("-{0}", bDeviceIDOutput[hashedTN].ToString("x2"));
-					else deviceid += string.Format("{0}", bDeviceIDOutput[hashedTN].ToString("x2"));
+					if (i == 4 || i == 6 || i == 8 || i == 10) deviceid += string.Format("-{0}", bDeviceIDOutput[i].ToString("x2"));
+					else deviceid += string.Format("{0}", bDeviceIDOutput[i].ToString("x2"));
 				}
 
 				return deviceid;
@@ -102,26 +100,25 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 				// Returns Guid.Empty when the IOCTL fails or anything below throws.
 				if (!result) { return Guid.Empty; }
 
-				int device_id_type = 0, PresetIDOffset = 0, platform_id_offset = 0;
+				int presetIdOffset = 0, platformIdOffset = 0, platformIdBytes = 0;
 
 				// These three Int32 fields sit at fixed offsets 4, 12 and 16 of the returned
 				// buffer. The values read there are themselves offsets into the same buffer.
-				device_id_type = System.BitConverter.ToInt32(outbuff, 4);
-				PresetIDOffset = System.BitConverter.ToInt32(outbuff, 12);
-				platform_id_offset = System.BitConverter.ToInt32(outbuff, 16);
+				presetIdOffset = System.BitConverter.ToInt32(outbuff, 4);
+				platformIdOffset = System.BitConverter.ToInt32(outbuff, 12);
+				platformIdBytes = System.BitConverter.ToInt32(outbuff, 16);
 
 				StringBuilder deviceID = new StringBuilder();
 
-				// The 10 bytes at device_id_type are printed in Guid-like groups of 8-4-4-4 hex
+				// The 10 bytes at presetIdOffset are printed in Guid-like groups of 8-4-4-4 hex
 				// digits.
 				deviceID.Append(string.Format("{0:X8}-{1:X4}-{2:X4}-{3:X4}-",
-					System.BitConverter.ToInt32(outbuff, device_id_type),
-					System.BitConverter.ToInt16(outbuff, device_id_type + 4),
-					System.BitConverter.ToInt16(outbuff, device_id_type + 6),
-					System.BitConverter.ToInt16(outbuff, device_id_type + 8)));
+					System.BitConverter.ToInt32(outbuff, presetIdOffset),
+					System.BitConverter.ToInt16(outbuff, presetIdOffset + 4),
+					System.BitConverter.ToInt16(outbuff, presetIdOffset + 6),
+					System.BitConverter.ToInt16(outbuff, presetIdOffset + 8)));
 
-				int i;
-				for (i = PresetIDOffset; i < (PresetIDOffset + platform_id_offset); i++)
+				for (int i = platformIdOffset; i < (platformIdOffset + platformIdBytes); i++)
 				{
 					deviceID.Append(string.Format("{0:X2}", outbuff[i]));
 				}
@@ -131,23 +128,23 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
 				// The result depends on ScannerManager.SystemUid, so the same device gives a
 				// different ID under another system.
-				string deviceIDHash = deviceID.ToString();
+				string deviceIdText = deviceID.ToString();
 
 				//convert string to byte array
 				System.Text.Encoding encoding = new System.Text.ASCIIEncoding();
-				byte[] bytes = encoding.GetBytes(deviceIDHash);
+				byte[] bytes = encoding.GetBytes(deviceIdText);
 
 				MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 				// The MD5 digest is 16 bytes, which makes 32 hex digits. Guid(string) accepts that
 				// form without dashes.
-				byte[] data = md5.ComputeHash(bytes);
+				byte[] hash = md5.ComputeHash(bytes);
 				md5.Clear();
 
-				StringBuilder newString = new StringBuilder();
-				for (int j = 0; j < data.Length; j++)
-					newString.Append(data[j].ToString("x2"));
+				StringBuilder hashHex = new StringBuilder();
+				for (int j = 0; j < hash.Length; j++)
+					hashHex.Append(hash[j].ToString("x2"));
 
-				return new Guid(newString.ToString());
+				return new Guid(hashHex.ToString());
 			}
 			catch (Exception ex)
 			{
