@@ -341,9 +341,9 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
             if (scanner != null) {
                 // A stored mode of 0 is normalised to 1 and saved, so later code only sees mode 1
                 // or 2.
-                if (scanner.Mode == 0) {
-                    ScannerManager.Mode = 1;
-                    scanner.Mode = 1;
+                if (scanner.Mode == (int)ScanType.Unknown) {
+                    ScannerManager.Mode = (int)ScanType.Entry;
+                    scanner.Mode = (int)ScanType.Entry;
                     Data.Scanner.Update(scanner);
                 }
                 Program.infoForm.SetScannerModeImage(scanner.Mode);
@@ -471,7 +471,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 				ScannerManager.TicketSystemName = string.Empty;
 				ScannerManager.Logo = null;
 				ScannerManager.DeviceUID = System.Guid.Empty;
-				ScannerManager.Mode = 1;
+				ScannerManager.Mode = (int)ScanType.Entry;
 
 				Program.infoForm.AbortSync();
 				try {
@@ -498,7 +498,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 
 			string exportMsg = ResourceManager.Validation.GetString("TornerelGenericExportError");
  
-			string exportResult = ResourceManager.Text.GetString("ConfirmTornerelExport"); ;
+			string exportResult = ResourceManager.Text.GetString("ConfirmTornerelExport");
 			string exportTitle = ResourceManager.Text.GetString("ConfirmTornerelExportTitle");
 
 			int offlineScansToExport = 0;
@@ -615,7 +615,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
         {
             if (IsValidPasswordEntered())
             {
-                Data.Scanner scanner = LorleTec.Obnevio.AccessControl.Scanner.Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid);
+                Data.Scanner scanner = Data.Scanner.GetByScannerUid(ScannerManager.ScannerUid);
                 // No scanner is stored after Unpair: there is no mode to change, as in SetScannerMode.
                 if (scanner == null)
                 {
@@ -626,14 +626,14 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 string scannerModeChangeMessage = "";
                 // The mode toggles between 1 and 2. For example, 0 is treated as 1 and becomes 2,
                 // and 2 becomes 3, which wraps to 1.
-                if (mode == 0)
+                if (mode == (int)ScanType.Unknown)
                 {
-                    mode = 1;
+                    mode = (int)ScanType.Entry;
                 }
                 newMode = mode + 1;
-                if (newMode > 2)
+                if (newMode > (int)ScanType.Exit)
                 {
-                    newMode = 1;
+                    newMode = (int)ScanType.Entry;
                 }
                 scannerModeChangeMessage = ((ScannerModeNameType)Enum.Parse(typeof(ScannerModeNameType), Data.ScannerMode.GetByScannerModeId(newMode).ScannerModeName)).ToString().ToUpper();
                 ChangeScanningMode changeScanningMode = new ChangeScanningMode(scannerModeChangeMessage);
