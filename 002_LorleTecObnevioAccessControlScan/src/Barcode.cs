@@ -85,11 +85,11 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                 char[] unscrambledBarcode = new string(' ', scrambledSection.Length).ToCharArray();
 
                 // Get a list of conversion characters
-                BarcodeScrambleKeyMatrices list = BarcodeScrambleKeyMatrices.GetByMatrixId(matrixId);
+                BarcodeScrambleKeyMatrices keyMatrixEntries = BarcodeScrambleKeyMatrices.GetByMatrixId(matrixId);
 
                 // Loop through these conversion characters and update
                 // our character array
-                list.ForEach(barcodeScrambleKeyMatrice =>
+                keyMatrixEntries.ForEach(barcodeScrambleKeyMatrice =>
                 {
                     // Every matrix entry is tried against every position, so a later entry
                     // overwrites an earlier match at the same position; positions matched by no
@@ -99,9 +99,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                         // Search and Replace are converted with ToString and only their first
                         // character is used, so a multi-digit value maps by its leading digit
                         // alone.
-                        int barcodeScrambleKeyMatriceSearch = barcodeScrambleKeyMatrice.Search;
-
-                        char barcodeScrambleKeyMatriceSearchChar = barcodeScrambleKeyMatriceSearch.ToString()[0];
+                        char barcodeScrambleKeyMatriceSearchChar = barcodeScrambleKeyMatrice.Search.ToString()[0];
                         char barcodeScrambleKeyMatriceReplace = barcodeScrambleKeyMatrice.Replace.ToString()[0];
 
                         // The scrambled text holds the Replace character; it is turned back into

@@ -41,7 +41,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     // Every child node must carry both key and value attributes; a comment node or
                     // an entry missing either attribute throws here. Duplicate keys are kept as
                     // extra values under one key.
-                    Settings.Add((string)appSetting.Attributes["key"].Value, (string)appSetting.Attributes["value"].Value);
+                    Settings.Add(appSetting.Attributes["key"].Value, appSetting.Attributes["value"].Value);
                 }
             }
         }

@@ -25,8 +25,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 					// The base name must match the full embedded resource name, namespace plus
 					// file name, or the first lookup throws MissingManifestResourceException. The
 					// type only tells it which assembly to search.
-					System.Resources.ResourceManager resources = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Buttons", typeof(Buttons).Assembly);					
-					_buttons = resources;
+					_buttons = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Buttons", typeof(Buttons).Assembly);
 				}
 
 				return _buttons;
@@ -39,8 +38,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 			{
 				if (_text == null)
 				{
-					System.Resources.ResourceManager resources = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Text", typeof(Text).Assembly);
-					_text = resources;
+					_text = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Text", typeof(Text).Assembly);
 				}
 
 				return _text;
@@ -53,8 +51,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 			{
 				if (_validation == null)
 				{
-					System.Resources.ResourceManager resources = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Validation", typeof(Validation).Assembly);
-					_validation = resources;
+					_validation = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Validation", typeof(Validation).Assembly);
 				}
 
 				return _validation;
@@ -67,8 +64,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 			{
 				if (_images == null)
 				{
-					System.Resources.ResourceManager resources = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Images", typeof(Images).Assembly);					
-					_images = resources;
+					_images = new System.Resources.ResourceManager("LorleTec.Obnevio.AccessControl.Scanner.Images", typeof(Images).Assembly);
 				}
 
 				return _images;

@@ -15,8 +15,8 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 		/// Both settings are read once, when the type is first used, so later changes to the
 		/// settings do not reach these fields.
 		/// </summary>
-		private static bool ConnectToDev = ((ServiceSettingsBase.Get()) as ServiceSettingsBase).connectToDev;
-		private static string url = ((ServiceSettingsBase.Get()) as ServiceSettingsBase).selectedServiceURL;
+		private static bool ConnectToDev = ServiceSettingsBase.Get().connectToDev;
+		private static string url = ServiceSettingsBase.Get().selectedServiceURL;
 		private static int timeout = 10000;
 		private static int PingTimeout = 5000;
 
@@ -31,7 +31,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
 		/// </summary>
 		internal static void SetURL()
 		{
-			url = ((ServiceSettingsBase.Get()) as ServiceSettingsBase).selectedServiceURL;
+			url = ServiceSettingsBase.Get().selectedServiceURL;
 		}
 
 		/// <summary>

@@ -44,9 +44,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     //call the validation service and see if the barcode is valid, if not get error message
                     string strResult;
 
-                    string[] args = new string[] { barcode };
-
-                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(String.Format(tornerelApiUrl, args));
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(String.Format(tornerelApiUrl, barcode));
                     // If the request or the response fails, an exception is thrown, and the catch
                     // below reports its message as an invalid scan.
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
@@ -136,7 +134,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner
                     scan.Message = message;
                     scan.UtcTime = DateTime.UtcNow;
 
-                    scan.BarcodeTypeId = 3;
+                    scan.BarcodeTypeId = (int)Barcode.BarcodeType.Tornerel;
 
                     ScanBase.Insert(scan);
                 }
