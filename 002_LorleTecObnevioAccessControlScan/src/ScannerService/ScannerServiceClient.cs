@@ -24,7 +24,7 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.ScannerService
 		/// </summary>
 		public ScannerService()
 		{
-			base.Url = "http://scanner-service.example/scannerservice.asmx";
+			Url = "http://scanner-service.example/scannerservice.asmx";
 		}
 
 		/// <summary>
@@ -35,10 +35,10 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.ScannerService
 		[SoapDocumentMethod("http://tempuri.org/CheckForUpdates", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public UpdateResult CheckForUpdates(Guid scannerUid, string version)
 		{
-			object[] array = Invoke("CheckForUpdates", new object[2] { scannerUid, version });
+			object[] results = Invoke("CheckForUpdates", new object[] { scannerUid, version });
 			// Invoke returns the return value first, followed by any out parameters; this call has
 			// none, so index 0 is the whole result.
-			return (UpdateResult)array[0];
+			return (UpdateResult)results[0];
 		}
 
 		/// <summary>
@@ -47,123 +47,123 @@ namespace LorleTec.Obnevio.AccessControl.Scanner.ScannerService
 		/// </summary>
 		public IAsyncResult BeginCheckForUpdates(Guid scannerUid, string version, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("CheckForUpdates", new object[2] { scannerUid, version }, callback, asyncState);
+			return BeginInvoke("CheckForUpdates", new object[] { scannerUid, version }, callback, asyncState);
 		}
 
 		public UpdateResult EndCheckForUpdates(IAsyncResult asyncResult)
 		{
 			// EndInvoke rethrows any SOAP fault or transport error raised during the asynchronous
 			// call.
-			object[] array = EndInvoke(asyncResult);
-			return (UpdateResult)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (UpdateResult)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/GetSystemUIDByPassword", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public Guid GetSystemUIDByPassword([XmlElement(DataType = "base64Binary")] byte[] password)
 		{
-			object[] array = Invoke("GetSystemUIDByPassword", new object[1] { password });
-			return (Guid)array[0];
+			object[] results = Invoke("GetSystemUIDByPassword", new object[] { password });
+			return (Guid)results[0];
 		}
 
 		public IAsyncResult BeginGetSystemUIDByPassword(byte[] password, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("GetSystemUIDByPassword", new object[1] { password }, callback, asyncState);
+			return BeginInvoke("GetSystemUIDByPassword", new object[] { password }, callback, asyncState);
 		}
 
 		public Guid EndGetSystemUIDByPassword(IAsyncResult asyncResult)
 		{
-			object[] array = EndInvoke(asyncResult);
-			return (Guid)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (Guid)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/Pair", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public PairResult Pair(Guid scannerUid, [XmlElement(DataType = "base64Binary")] byte[] password, string scannerName)
 		{
-			object[] array = Invoke("Pair", new object[3] { scannerUid, password, scannerName });
-			return (PairResult)array[0];
+			object[] results = Invoke("Pair", new object[] { scannerUid, password, scannerName });
+			return (PairResult)results[0];
 		}
 
 		public IAsyncResult BeginPair(Guid scannerUid, byte[] password, string scannerName, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("Pair", new object[3] { scannerUid, password, scannerName }, callback, asyncState);
+			return BeginInvoke("Pair", new object[] { scannerUid, password, scannerName }, callback, asyncState);
 		}
 
 		public PairResult EndPair(IAsyncResult asyncResult)
 		{
-			object[] array = EndInvoke(asyncResult);
-			return (PairResult)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (PairResult)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/Sync", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public SyncResult Sync(Guid scannerUid, SyncScannerData data)
 		{
-			object[] array = Invoke("Sync", new object[2] { scannerUid, data });
-			return (SyncResult)array[0];
+			object[] results = Invoke("Sync", new object[] { scannerUid, data });
+			return (SyncResult)results[0];
 		}
 
 		public IAsyncResult BeginSync(Guid scannerUid, SyncScannerData data, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("Sync", new object[2] { scannerUid, data }, callback, asyncState);
+			return BeginInvoke("Sync", new object[] { scannerUid, data }, callback, asyncState);
 		}
 
 		public SyncResult EndSync(IAsyncResult asyncResult)
 		{
-			object[] array = EndInvoke(asyncResult);
-			return (SyncResult)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (SyncResult)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/Sync_ByVersion", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public SyncResult Sync_ByVersion(Guid scannerUid, SyncScannerData data, string version)
 		{
-			object[] array = Invoke("Sync_ByVersion", new object[3] { scannerUid, data, version });
-			return (SyncResult)array[0];
+			object[] results = Invoke("Sync_ByVersion", new object[] { scannerUid, data, version });
+			return (SyncResult)results[0];
 		}
 
 		public IAsyncResult BeginSync_ByVersion(Guid scannerUid, SyncScannerData data, string version, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("Sync_ByVersion", new object[3] { scannerUid, data, version }, callback, asyncState);
+			return BeginInvoke("Sync_ByVersion", new object[] { scannerUid, data, version }, callback, asyncState);
 		}
 
 		public SyncResult EndSync_ByVersion(IAsyncResult asyncResult)
 		{
-			object[] array = EndInvoke(asyncResult);
-			return (SyncResult)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (SyncResult)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/Validate", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public ValidateResult Validate(Guid scannerUid, string barcode, DateTime RequestDateTime)
 		{
-			object[] array = Invoke("Validate", new object[3] { scannerUid, barcode, RequestDateTime });
-			return (ValidateResult)array[0];
+			object[] results = Invoke("Validate", new object[] { scannerUid, barcode, RequestDateTime });
+			return (ValidateResult)results[0];
 		}
 
 		public IAsyncResult BeginValidate(Guid scannerUid, string barcode, DateTime RequestDateTime, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("Validate", new object[3] { scannerUid, barcode, RequestDateTime }, callback, asyncState);
+			return BeginInvoke("Validate", new object[] { scannerUid, barcode, RequestDateTime }, callback, asyncState);
 		}
 
 		public ValidateResult EndValidate(IAsyncResult asyncResult)
 		{
-			object[] array = EndInvoke(asyncResult);
-			return (ValidateResult)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (ValidateResult)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/ValidateWithScannerMode", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
 		public ValidateResult ValidateWithScannerMode(Guid scannerUid, string barcode, DateTime RequestDateTime, int scannerMode)
 		{
-			object[] array = Invoke("ValidateWithScannerMode", new object[4] { scannerUid, barcode, RequestDateTime, scannerMode });
-			return (ValidateResult)array[0];
+			object[] results = Invoke("ValidateWithScannerMode", new object[] { scannerUid, barcode, RequestDateTime, scannerMode });
+			return (ValidateResult)results[0];
 		}
 
 		public IAsyncResult BeginValidateWithScannerMode(Guid scannerUid, string barcode, DateTime RequestDateTime, int scannerMode, AsyncCallback callback, object asyncState)
 		{
-			return BeginInvoke("ValidateWithScannerMode", new object[4] { scannerUid, barcode, RequestDateTime, scannerMode }, callback, asyncState);
+			return BeginInvoke("ValidateWithScannerMode", new object[] { scannerUid, barcode, RequestDateTime, scannerMode }, callback, asyncState);
 		}
 
 		public ValidateResult EndValidateWithScannerMode(IAsyncResult asyncResult)
 		{
-			object[] array = EndInvoke(asyncResult);
-			return (ValidateResult)array[0];
+			object[] results = EndInvoke(asyncResult);
+			return (ValidateResult)results[0];
 		}
 
 		[SoapDocumentMethod("http://tempuri.org/Ping", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
