@@ -4,16 +4,16 @@
 # Each line typed in this terminal is a barcode read by the stand-in reader.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build -v q -nologo Scanner.csproj
+dotnet build -v q -nologo Scanner/Scanner.csproj
 dotnet build -v q -nologo stubs/ScannerServiceHost/ScannerServiceHost.csproj
 
-mono stubs/ScannerServiceHost/bin/Debug/net48/ScannerServiceHost.exe 18080 > bin/ScannerServiceHost.log 2>&1 &
+mono stubs/ScannerServiceHost/bin/Debug/net48/ScannerServiceHost.exe 18080 > stubs/ScannerServiceHost/bin/ScannerServiceHost.log 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null || true' EXIT
-for i in $(seq 50); do grep -q "Sample barcodes" bin/ScannerServiceHost.log && break; sleep 0.2; done
-cat bin/ScannerServiceHost.log
+for i in $(seq 50); do grep -q "Sample barcodes" stubs/ScannerServiceHost/bin/ScannerServiceHost.log && break; sleep 0.2; done
+cat stubs/ScannerServiceHost/bin/ScannerServiceHost.log
 
 export MONO_IOMAP=all
-run=(mono bin/Debug/net48/LorleTec.Obnevio.AccessControl.Scanner.exe)
+run=(mono Scanner/bin/Debug/net48/LorleTec.Obnevio.AccessControl.Scanner.exe)
 if [ -z "${DISPLAY:-}" ]; then run=(xvfb-run -a -s "-screen 0 640x480x24" "${run[@]}"); fi
 "${run[@]}"
