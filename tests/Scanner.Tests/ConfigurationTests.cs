@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using LorleTec.Obnevio.AccessControl.Scanner;
@@ -117,10 +118,10 @@ namespace ScannerTests
                 app.Pair();
                 app.LogIn("4321");
                 app.Click(Program.configurationForm, "Continue");
-                app.Click(Program.configurationForm, "Unpair");
+                IAsyncResult unpair = app.Click(Program.configurationForm, "Unpair");
 
                 Assert.Equal("Are you sure you want to unpair this scanner?", app.Answer(DialogResult.Yes));
-                ScannerApp.WaitFor(() => app.Ui(() => Program.pairScannerForm.Visible), 40000);
+                ScannerApp.WaitFor(() => unpair.IsCompleted && app.Ui(() => Program.pairScannerForm.Visible), 40000);
                 Assert.Equal(0, Data.Scanners.GetCount());
                 Assert.Equal(0, Data.BarcodeScrambleKeyMatrices.GetCount());
                 Assert.Empty(Data.Performances.Get());
@@ -139,9 +140,9 @@ namespace ScannerTests
                 // PairScanner still ends the program.
                 app.LogIn("4321");
                 app.Click(Program.configurationForm, "Continue");
-                app.Click(Program.configurationForm, "Unpair");
+                unpair = app.Click(Program.configurationForm, "Unpair");
                 app.Answer(DialogResult.Yes);
-                ScannerApp.WaitFor(() => app.Ui(() => Program.pairScannerForm.Visible), 40000);
+                ScannerApp.WaitFor(() => unpair.IsCompleted && app.Ui(() => Program.pairScannerForm.Visible), 40000);
                 app.Click(Program.configurationForm, "Quit");
                 Assert.Equal("Are you sure you want to quit?", app.Answer(DialogResult.Yes));
                 Assert.True(app.WaitForMainToEnd());

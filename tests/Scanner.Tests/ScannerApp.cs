@@ -273,11 +273,14 @@ namespace ScannerTests
             Ui(() => Control<Control>(form, field).Text = text);
         }
 
-        /// <summary>Clicks a button or link without waiting, since a click may open a modal dialog.</summary>
-        internal void Click(Form form, string field)
+        /// <summary>
+        /// Clicks a button or link without waiting, since a click may open a modal dialog; the
+        /// result completes when the click's handler has returned.
+        /// </summary>
+        internal IAsyncResult Click(Form form, string field)
         {
             MethodInfo onClick = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            form.BeginInvoke((Action)(() => onClick.Invoke(Control<Control>(form, field), new object[] { EventArgs.Empty })));
+            return form.BeginInvoke((Action)(() => onClick.Invoke(Control<Control>(form, field), new object[] { EventArgs.Empty })));
         }
 
         /// <summary>Waits for a message box or the scanning mode dialog, answers it and returns its text.</summary>
@@ -348,12 +351,17 @@ namespace ScannerTests
             });
         }
 
-        /// <summary>Has the stand-in reader read a barcode; returns the status text and message shown.</summary>
+        /// <summary>
+        /// Has the stand-in reader read a barcode and waits until the read's handler has shown the
+        /// result and emptied the barcode box, which it does after starting the clear timer;
+        /// returns the status text and message shown.
+        /// </summary>
         internal string ScanRead(string barcode)
         {
             Ui(() => Control<Label>(Program.scanForm, "BarcodeLabel").Text = "");
             readerInput.Lines.Add(barcode);
-            WaitFor(() => Text(Program.scanForm, "BarcodeLabel") == "Barcode: #" + barcode);
+            WaitFor(() => Ui(() => Control<Label>(Program.scanForm, "BarcodeLabel").Text == "Barcode: #" + barcode
+                && Control<TextBox>(Program.scanForm, "Barcode").Text == ""));
             return Ui(() => Result());
         }
 
